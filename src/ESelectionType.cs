@@ -1,0 +1,5 @@
+public enum ESelectionType
+{
+	PLAYER_SELECTED,
+	RANDOM,
+}

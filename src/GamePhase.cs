@@ -1,0 +1,28 @@
+/// <summary>
+/// Every phase that FSMManager can enter; listeners switch on it.
+/// </summary>
+public enum GamePhase
+{
+	MAIN_MENU,
+	SHOP,
+	SUBSCRIPTION,
+	CARREER,
+	GAME,
+	INTRO,
+	KICKOFF,
+	GAMEPLAY,
+	INGAME,
+	STARTSEQUENCE,
+	ENDSEQUENCE,
+	TOUCHDOWN,
+	MATCHSCORED,
+	MATCHMODESCORED,
+	ENDTIME,
+	OVERTIME,
+	EXTRATIME,
+	GAME_MODE_BREAK,
+	SUCCESS,
+	FAILURE,
+	TOURNAMENT_OVERVIEW,
+	TOURNAMENT_VICTORY,
+}

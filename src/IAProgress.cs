@@ -1,0 +1,6 @@
+public enum IAProgress
+{
+	Easier,
+	Same,
+	Harder,
+}

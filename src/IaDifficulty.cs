@@ -1,0 +1,8 @@
+public enum IaDifficulty
+{
+	VeryEasy,
+	Easy,
+	Medium,
+	Hard,
+	VeryHard,
+}

@@ -1,0 +1,7 @@
+public enum MatchmakingType
+{
+	Rank,
+	Skill,
+	Selection,
+	Random,
+}

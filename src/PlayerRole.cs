@@ -1,0 +1,5 @@
+public enum PlayerRole
+{
+	Attacker,
+	Defender,
+}

@@ -1,0 +1,5 @@
+public enum StartBtnType
+{
+	Standard,
+	DiamondRush,
+}

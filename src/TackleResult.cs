@@ -1,0 +1,8 @@
+public enum TackleResult
+{
+	Nothing,
+	Success,
+	SuccessInterception,
+	Draw,
+	Failure,
+}

@@ -1,0 +1,7 @@
+public enum Team
+{
+	A,
+	B,
+	Neutral,
+	None,
+}

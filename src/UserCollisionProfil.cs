@@ -1,0 +1,5 @@
+public enum UserCollisionProfil
+{
+	Standard,
+	NeverSlowDown,
+}

@@ -1,0 +1,5 @@
+public enum UserPlayerData
+{
+	Standard,
+	NoBallHolderSlowDown,
+}
