@@ -78,8 +78,8 @@ public class BestOfSeriesSubView : SubView
                     }
                 }
 
-                // Undecided matches stay static, decided ones blink.
-                _MatchSeries[i].m_VisualMode = result == MatchResult.Draw ? MatchSerieDot.EDisplayMode.MIDDLE : MatchSerieDot.EDisplayMode.BLINK;
+                // Undecided matches show black, decided ones yellow.
+                _MatchSeries[i].m_VisualMode = result == MatchResult.Draw ? MatchSerieDot.EDisplayMode.BLACK : MatchSerieDot.EDisplayMode.YELLOW;
                 _MatchSeries[i].Show(0, result, isSuccess, isCurrent);
                 _MatchSeries[i].SetSize(isSuccess ? MatchSerieDot.ESize.BIG : MatchSerieDot.ESize.NORMAL);
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Facebook.Unity;
 
 /// <summary>
 /// Explicit values run contiguously from zero to sixteen.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
 /// Per-match counters for one side or for the user's player; fresh instances are created at each
@@ -619,7 +618,7 @@ public class GameTracker : SingletonMB<GameTracker>
         {
             GetTeam(_LastHolder.Team).m_LostBalls++;
 
-            if (_LastHolder.PlayerType == Player.EPlayerType.UserPlayer)
+            if (_LastHolder.PlayerType == PlayerType.Human)
             {
                 m_PlayerTracking.m_LostBalls++;
                 float yards = _YardPosition - m_PickUpBallAt;
@@ -631,7 +630,7 @@ public class GameTracker : SingletonMB<GameTracker>
 
         if (_Holder != null)
         {
-            if (_Holder.PlayerType == Player.EPlayerType.UserPlayer)
+            if (_Holder.PlayerType == PlayerType.Human)
             {
                 m_PickUpBallAt = _YardPosition;
             }
@@ -649,7 +648,7 @@ public class GameTracker : SingletonMB<GameTracker>
         GetTeam(_Team).m_Touchdowns++;
         if (_Scorer != null)
         {
-            if (_Scorer.PlayerType == Player.EPlayerType.UserPlayer)
+            if (_Scorer.PlayerType == PlayerType.Human)
             {
                 m_PlayerTracking.m_Touchdowns++;
             }
@@ -674,7 +673,7 @@ public class GameTracker : SingletonMB<GameTracker>
 
         // A touchdown scores at the 100 end, so the gain is 100 minus the pickup point. The pickup
         // point is then reset to 50, which assumes the next possession starts at midfield.
-        if (_Scorer != null && _Scorer.PlayerType == Player.EPlayerType.UserPlayer)
+        if (_Scorer != null && _Scorer.PlayerType == PlayerType.Human)
         {
             float yards = 100 - m_PickUpBallAt;
 
@@ -749,7 +748,7 @@ public class GameTracker : SingletonMB<GameTracker>
             if (m_Ball.Holder != null)
             {
                 GetTeam(m_Ball.Holder.Team).m_BallPossessionTime += Time.deltaTime;
-                if (m_Ball.Holder.PlayerType == Player.EPlayerType.UserPlayer)
+                if (m_Ball.Holder.PlayerType == PlayerType.Human)
                 {
                     m_PlayerTracking.m_BallPossessionTime += Time.deltaTime;
                 }
@@ -764,7 +763,7 @@ public class GameTracker : SingletonMB<GameTracker>
     private void OnBumpEnemy(Player _Player)
     {
         GetTeam(_Player.Team).m_Bumps++;
-        if (_Player.PlayerType == Player.EPlayerType.UserPlayer)
+        if (_Player.PlayerType == PlayerType.Human)
         {
             m_PlayerTracking.m_Bumps++;
         }
@@ -773,7 +772,7 @@ public class GameTracker : SingletonMB<GameTracker>
     private void OnInterceptBall(Player _Player)
     {
         GetTeam(_Player.Team).m_Interceptions++;
-        if (_Player.PlayerType == Player.EPlayerType.UserPlayer)
+        if (_Player.PlayerType == PlayerType.Human)
         {
             m_PlayerTracking.m_Interceptions++;
         }

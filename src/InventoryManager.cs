@@ -655,7 +655,7 @@ public class InventoryTracker
 
     private void OnBumpEnemy(Player _Player)
     {
-        if (_Player != null && _Player.PlayerType == EPlayerType.A)
+        if (_Player != null && _Player.Team == Team.A)
         {
             IncreaseUnlockProgression(1, EUnlockingMethod.TACKLE);
         }
@@ -663,7 +663,7 @@ public class InventoryTracker
 
     private void OnInterceptBall(Player _Player)
     {
-        if (_Player != null && _Player.PlayerType == EPlayerType.A)
+        if (_Player != null && _Player.Team == Team.A)
         {
             IncreaseUnlockProgression(1, EUnlockingMethod.INTERCEPTION);
         }
@@ -677,14 +677,14 @@ public class InventoryTracker
     private void OnBallHolderChange(Player _Holder, Player _LastHolder, float _YardPosition)
     {
         // A zero start time means no possession is being timed.
-        if (_LastHolder != null && _LastHolder.PlayerType == EPlayerType.A && m_PossessionTime > Mathf.Epsilon)
+        if (_LastHolder != null && _LastHolder.Team == Team.A && m_PossessionTime > Mathf.Epsilon)
         {
             IncreaseUnlockProgression(Time.time - m_PossessionTime, EUnlockingMethod.BALL_POSSESSION);
             IncreaseUnlockProgression(Mathf.Clamp(_YardPosition - m_PickUpBallAt, 0f, 100f), EUnlockingMethod.DISTANCE);
             m_PossessionTime = 0;
             m_PickUpBallAt = default;
         }
-        else if (_Holder != null && _Holder.PlayerType == EPlayerType.A)
+        else if (_Holder != null && _Holder.Team == Team.A)
         {
             m_PossessionTime = Time.time;
             m_PickUpBallAt = _YardPosition;
@@ -693,7 +693,7 @@ public class InventoryTracker
     
     private void OnTouchDown(Team _Team, Player _Player)
     {
-        if (_Player != null && _Player.PlayerType == EPlayerType.A)
+        if (_Player != null && _Player.Team == Team.A)
         {
             IncreaseUnlockProgression(1, EUnlockingMethod.SCORE_TOUCHDOWN);
 

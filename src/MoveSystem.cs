@@ -66,6 +66,9 @@ public class MoveSystem : MonoBehaviour
         m_BumpBooster = new Booster(m_PhysicBody, _CharacterData.m_BumpBoosterData.m_Speed, _CharacterData.m_BumpBoosterData.m_IsBoostActive);
 
         GetComponent<PlayerFxController>().Initialize(_CharacterData.m_BumpBoosterData, _CharacterData.m_DodgeBoosterData);
+
+        if (_PlayerType == PlayerType.Human)
+            m_Dash = new Dash(m_PhysicBody, GetComponent<PlayerFxController>(), _Controller, m_StateDuration.m_DashDuration);
     }
 
     private void Awake()
@@ -183,6 +186,9 @@ public class MoveSystem : MonoBehaviour
 
     private void SetUpRagDoll(Player _Player)
     {
+        if (!m_PoolManager.HasPool(Constants.Pool.c_RagDollPool))
+            m_PoolManager.CreatePool(Constants.Pool.c_RagDollPool, m_RagdollPrefab, 12);
+
         m_RagDoll = m_PoolManager.GetInstance("ragdoll").GetComponent<RagDoll>();
         m_RagDoll.SkinController.InitializeCharacterSkin(_Player.SkinController.ColorData, _Player.SkinController.SkinData);
 

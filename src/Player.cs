@@ -136,8 +136,8 @@ public class Player : MappedObject
 
     private void OnTriggerEnter(Collider _Collision)
     {
-        // Only PlayerType.Player picks up collectables.
-        if (m_PlayerType != PlayerType.Player)
+        // Only the user (PlayerType.Human) picks up collectables.
+        if (m_PlayerType != PlayerType.Human)
             return;
         _Collision.transform.GetComponent<Collectable>()?.Collect(this);
     }

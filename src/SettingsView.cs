@@ -112,5 +112,6 @@ public class SettingsView : View<SettingsView>
 
     public void OnNoAdsButton()
     {
+        SingletonMB<IAPManager>.Instance.Purchase("com.samplestudio.ballmayhem.noads");
     }
 }

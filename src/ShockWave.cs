@@ -1,4 +1,3 @@
-using HH.StateMachine;
 using System.Collections.Generic;
 using UnityEngine;
 

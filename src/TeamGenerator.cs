@@ -266,12 +266,12 @@ public class TeamGenerator : MonoBehaviour {
     }
 
     /// <summary>
-    /// The proportional index is overwritten by the clamped current index, so the result follows
-    /// m_CurrentOpponentIndex.
+    /// The user's rank picks the team in proportion, from the first team at rank 0 to the last at
+    /// the champion rank.
     /// </summary>
     private TeamData DefineTeamBasedOnRank (TeamData[] _Teams, out int _TeamIndex) {
         _TeamIndex = Mathf.FloorToInt ((float)m_PlayerRank * _Teams.Length / m_ChampionRank);
-        _TeamIndex = Mathf.Clamp (m_CurrentOpponentIndex, 0, (_Teams.Length - 1));
+        _TeamIndex = Mathf.Clamp (_TeamIndex, 0, (_Teams.Length - 1));
 
         SingletonMB<ProgressionView>.Instance.DisplayDebugInfo (_Teams[_TeamIndex]);
 

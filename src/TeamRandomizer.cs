@@ -29,7 +29,7 @@ public class TeamRandomizer : MonoBehaviour {
     }
 
     public CharacterData DefineCharacterData (Team _Team, PlayerType _PlayerType) {
-        if (_PlayerType == PlayerType.User) {
+        if (_PlayerType == PlayerType.Human) {
             return this.m_UserCaracs;
         }
 
@@ -48,7 +48,7 @@ public class TeamRandomizer : MonoBehaviour {
     }
 
     /// <summary>
-    /// Team A's attacker 0 is the user and gets m_UserCaracs; Team B's attacker 0 is ForcedIA.
+    /// Team A's attacker 0 is the user and gets m_UserCaracs; every other player is IA.
     /// </summary>
     public TeamData GenerateTeam (Team _Team) {
         TeamData team = ScriptableObject.CreateInstance<TeamData> ();
@@ -61,10 +61,10 @@ public class TeamRandomizer : MonoBehaviour {
             team.m_Attackers[i].m_Behaviour = DefineIABehaviour (_Team);
             team.m_Attackers[i].m_BehaviourCaracs = DefineBehaviourCaracsData (_Team);
             if (_Team == Team.A) {
-                team.m_Attackers[i].m_MoveCaracs = DefineCharacterData (_Team, i == 0 ? PlayerType.User : PlayerType.IA);
+                team.m_Attackers[i].m_MoveCaracs = DefineCharacterData (_Team, i == 0 ? PlayerType.Human : PlayerType.IA);
             }
             else {
-                team.m_Attackers[i].m_MoveCaracs = DefineCharacterData (_Team, i == 0 ? PlayerType.ForcedIA : PlayerType.IA);
+                team.m_Attackers[i].m_MoveCaracs = DefineCharacterData (_Team, i == 0 ? PlayerType.IA : PlayerType.IA);
             }
         }
 

@@ -55,8 +55,8 @@ public class TouchdownStreakMode : GameMode
         TrackStats(_Team);
         LastGameWasLost = (_Team == Team.B);
         this.m_AnteLastResult = this.m_LastResult;
-        this.m_LastResult = (_Team == Team.A) ? MatchResult.Victory : MatchResult.Defeat;
-        if (this.m_LastResult == MatchResult.Victory)
+        this.m_LastResult = (_Team == Team.A) ? MatchResult.Success : MatchResult.Defeat;
+        if (this.m_LastResult == MatchResult.Success)
         {
             this.m_TotalWins++;
         }

@@ -92,7 +92,7 @@ public class WinStreakSubView : SubView
 				{
 					matchResult = MatchResult.Success;
 				}
-				_MatchSeries[i].m_VisualMode = (currentIndex == i) ? MatchSerieDot.EDisplayMode.Current : MatchSerieDot.EDisplayMode.Default;
+				_MatchSeries[i].m_VisualMode = (currentIndex == i) ? MatchSerieDot.EDisplayMode.YELLOW : MatchSerieDot.EDisplayMode.BLACK;
 				// Dots past the current step, up to the furthest ever reached, show as lost.
 				if (i > currentStep && i <= mostAdvancedStep)
 				{

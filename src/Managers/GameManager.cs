@@ -1,5 +1,4 @@
 using System.Collections;
-using Fw.Managers;
 using Managers;
 using RemoteTool;
 using UnityEngine;

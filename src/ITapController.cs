@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ITapController
+{
+    void OnTap(Vector3 _Pos);
+}
