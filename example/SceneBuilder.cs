@@ -153,7 +153,13 @@ public static class SceneBuilder
     {
         PuppetStage stage = new GameObject(_Name).AddComponent<PuppetStage>();
         for (int i = 0; i < _NbPuppets; i++)
-            Set(Child<CharacterSkinController>(stage.gameObject, "Puppet" + i), "m_SkinType", _SkinType);
+        {
+            CharacterSkinController puppet = Child<CharacterSkinController>(stage.gameObject, "Puppet" + i);
+            Set(puppet, "m_SkinType", _SkinType);
+            Set(puppet, "m_SkinData", Resources.Load<PlayerSkinData>("Customization/Players/0_Classic"));
+            Set(puppet, "m_ColorData", Resources.Load<TeamColorData>("Customization/Colors/0_Blue"));
+            puppet.m_CharacterSkin = UnityEngine.Object.Instantiate(Host.GetPrefab("Skin0"), puppet.transform).GetComponent<CharacterSkin>();
+        }
         return stage;
     }
 

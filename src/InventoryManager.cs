@@ -259,7 +259,7 @@ public class InventoryManager : SingletonMB<InventoryManager>
             // Tracking is skipped for negative IDs such as the random marker.
             if (_ID >= 0)
             {
-                TrackingManager.Instance.TrackEquipItem(Items[_ID], _Category);
+                TrackingManager.Instance.TrackEquipItem(GetCategoryData(_Category)[_ID], _Category);
             }
             m_EquippedItems[(int)_Category].Value = _ID;
             ResetPreview(_Category);

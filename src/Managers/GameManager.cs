@@ -382,6 +382,8 @@ namespace Managers
                     // routes later goals to OvertimeGoal.
                     m_IsOverTime = true;
                     m_FsmManager.ChangePhase(GamePhase.OVERTIME);
+                    // The golden goal kicks off three seconds later.
+                    m_ActionDelayer.DelayAction(3f, LoadKickOff);
                     break;
                 }
 
