@@ -122,6 +122,7 @@ public class UserInfo : SingletonMB<UserInfo> {
         // The old value is read before writing so the view can animate from old to new.
         int initialValue = Currency;
         Currency = _Value;
+        OnCurrencyChange?.Invoke(_Value);
 
         // Do we display with animation or divectly switch value in UI
         if (_IsDisplayed) {
