@@ -164,6 +164,8 @@ public class JobTests
         Assert.Contains("SuccessStatsTouchdowns: 5", screen);
         Assert.Contains("SuccessXp: 10/15", screen);
         Assert.Contains("SuccessRankName: Rookie II", screen);
+        Assert.True(GameRun.Find("CelebrationStage").activeSelf);
+        Assert.Equal("victory", GameRun.Find("CelebrationStage").GetComponentInChildren<Animator>().CurrentState);
 
         run.Run("click BonusButton");
         Assert.Contains("SuccessXp: 15/20", run.Screen());

@@ -385,6 +385,40 @@ public class MetaRuleTests
     }
 
     [Fact]
+    public void GivingUpInExtraTimeShowsTheFailureResultsThenTheMenu()
+    {
+        using var run = new GameRun("With_AB_Tournament60s");
+        run.Kickoff();
+        run.Touchdown(run.FirstOf(Team.B));
+        GameRun.Get<GameManager>().SetTime(0);
+        GameRun.Get<GameManager>().TimerEnd();
+        Assert.True(run.RunUntil(GamePhase.EXTRATIME, 5));
+        run.Run("click GiveUpButton");
+        Assert.Equal(GamePhase.FAILURE, run.Phase);
+        Assert.Contains("views: CurrencyView, FailureView", run.Screen());
+        Assert.Contains("FailureXp: 1/10", run.Screen());
+        Assert.Equal("sad", GameRun.Find("CelebrationStage").GetComponentInChildren<Animator>().CurrentState);
+        run.Run("click FailureContinueButton", "wait 0.1");
+        Assert.Equal(GamePhase.MAIN_MENU, run.Phase);
+    }
+
+    [Fact]
+    public void ACompletedPurchaseGivesItsProduct()
+    {
+        using var run = new GameRun();
+        IAPManager purchases = GameRun.Get<IAPManager>();
+        purchases.OnPurchaseComplete("com.samplestudio.ballmayhem.diamond2");
+        Assert.Equal(1050, GameRun.Get<UserInfo>().Currency);
+        Assert.Contains("RewardDescription: 1050", run.Screen());
+        purchases.OnPurchaseComplete("com.samplestudio.ballmayhem.noads");
+        Assert.True(DalmevanSauce.IsPremium());
+        Assert.Contains("RewardTitle: NO-ADS PURCHASED!", run.Screen());
+        Assert.Contains("[Ads] Banner hidden", run.Output.ToString());
+        purchases.OnPurchaseComplete("com.samplestudio.ballmayhem.membershipweekly");
+        Assert.Equal(GamePhase.MAIN_MENU, run.Phase);
+    }
+
+    [Fact]
     public void RankMatchmakingPicksTheOpponentFromTheUsersRank()
     {
         using var run = new GameRun(_PrefsFile: GameRun.NewPrefsFile("{\"int\":{\"userXp\":10000}}"));
