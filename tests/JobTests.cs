@@ -361,6 +361,17 @@ public class MetaJobTests
     }
 
     [Fact]
+    public void J16_WithoutGoldenGoalADrawEndsTheTimedMatch()
+    {
+        using var run = new GameRun("With_AB_Tournament60s");
+        run.Kickoff();
+        run.Run("option GoaldenGoal false");
+        GameRun.Get<Ball>().gameObject.SetActive(false);
+        Assert.True(run.RunUntil(GamePhase.FAILURE, 70));
+        Assert.DoesNotContain("game:goldenGoal", run.Output.ToString());
+    }
+
+    [Fact]
     public void J17_CohortVariants()
     {
         using (var run = new GameRun("With_AB_SpeedUpOnGround"))

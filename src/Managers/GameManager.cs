@@ -75,13 +75,13 @@ namespace Managers
 
         public bool OverTimeActive
         {
-            get => m_GameModeManager.GameMode.IsOvertimeActive();
+            get => m_OverTimeActive && m_GameModeManager.GameMode.IsOvertimeActive();
             set => m_OverTimeActive = value;
         }
 
         public bool ExtraTimeActive
         {
-            get => m_GameModeManager.GameMode.IsExtraTimeActive();
+            get => m_ExtraTimeActive && m_GameModeManager.GameMode.IsExtraTimeActive();
             set => m_ExtraTimeActive = value;
         }
 
