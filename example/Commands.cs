@@ -33,7 +33,7 @@ public class Commands
             case "touch": Host.PointerDown(Number(words[1]), Number(words[2])); Host.Frame(); break;
             case "move": Host.PointerMove(Number(words[1]), Number(words[2])); Host.Frame(); break;
             case "release": Host.PointerUp(); Host.Frame(); break;
-            case "key": Host.KeyPress(Enum.Parse<KeyCode>(words[1])); Host.Frame(); break;
+            case "key" when Enum.TryParse(words[1], out KeyCode key): Host.KeyPress(key); Host.Frame(); break;
             case "option": Option(words[1], words.Length > 2 ? words[2] : null); break;
             case "screen": m_Output.Write(Screen()); break;
             case "quit": return false;

@@ -8,18 +8,14 @@ namespace UnityEngine
     {
         public static string identifier => "com.example.game";
         public static string version => "1.0";
-        public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine("[Log] " + Text(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.WriteLine("[Warning] " + Text(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("[Error] " + Text(message));
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Console.WriteLine("[Exception] " + exception);
 
         static string Text(object message) => message == null ? "Null" : message.ToString();

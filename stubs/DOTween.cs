@@ -12,30 +12,13 @@ namespace DG.Tweening
     public enum UpdateType
     {
         Normal,
-        Late,
-        Fixed,
-        Manual,
     }
 
     public enum Ease
     {
-        Unset,
-        Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
         OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
-        OutBack,
-        OutElastic,
         InOutElastic,
     }
-
-    public delegate void TweenCallback();
 
     public abstract class Tween
     {
@@ -45,21 +28,7 @@ namespace DG.Tweening
         internal float m_Elapsed = -1f;
         internal bool m_Independent;
         internal Ease m_Ease = Ease.OutQuad;
-        internal TweenCallback m_OnComplete;
         internal bool m_Killed;
-
-        /// <summary>Stops the tween; with complete, the end value is set and OnComplete called first.</summary>
-        public void Kill(bool complete = false)
-        {
-            if (m_Killed)
-                return;
-            if (complete)
-            {
-                Apply(1f);
-                m_OnComplete?.Invoke();
-            }
-            m_Killed = true;
-        }
 
         internal abstract void Begin();
         internal abstract void Apply(float easedProgress);
@@ -125,10 +94,7 @@ namespace DG.Tweening
                 {
                     tween.Apply(Evaluate(tween.m_Ease, progress));
                     if (progress >= 1f)
-                    {
                         tween.m_Killed = true;
-                        tween.m_OnComplete?.Invoke();
-                    }
                 }
                 catch (Exception e)
                 {
@@ -141,22 +107,9 @@ namespace DG.Tweening
 
         internal static float Evaluate(Ease ease, float t)
         {
-            const float c_Back = 1.70158f;
             switch (ease)
             {
-                case Ease.InSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-                case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.Unset:
                 case Ease.OutQuad: return 1f - (1f - t) * (1f - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - Mathf.Pow(-2f * t + 2f, 2f) / 2f;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1f - Mathf.Pow(1f - t, 3f);
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - Mathf.Pow(-2f * t + 2f, 3f) / 2f;
-                case Ease.OutBack: return 1f + (c_Back + 1f) * Mathf.Pow(t - 1f, 3f) + c_Back * Mathf.Pow(t - 1f, 2f);
-                case Ease.OutElastic:
-                    return t <= 0f || t >= 1f ? t : Mathf.Pow(2f, -10f * t) * Mathf.Sin((t * 10f - 0.75f) * (2f * Mathf.PI / 3f)) + 1f;
                 case Ease.InOutElastic:
                     const float c_Period = 2f * Mathf.PI / 4.5f;
                     if (t <= 0f || t >= 1f)
@@ -178,35 +131,27 @@ namespace DG.Tweening
         }
 
         /// <summary>isIndependentUpdate: the tween runs in real time, whatever Time.timeScale.</summary>
-        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween
+        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween
         {
             t.m_Independent = isIndependentUpdate;
             return t;
         }
-
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween => t.SetUpdate(UpdateType.Normal, isIndependentUpdate);
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
             t.m_Ease = ease;
             return t;
         }
-
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.m_OnComplete = action;
-            return t;
-        }
     }
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return DOTween.Add(new Tweener(target, () => target.position.y, y =>
             {
                 Vector3 position = target.position;
-                position.y = snapping ? Mathf.Round(y) : y;
+                position.y = y;
                 target.position = position;
             }, endValue, duration));
         }

@@ -10,43 +10,18 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     [Serializable]
-    public abstract class UnityEventBase
+    public class UnityEvent
     {
-        private readonly List<Delegate> m_Listeners = new List<Delegate>();
+        private readonly List<UnityAction> m_Listeners = new List<UnityAction>();
 
-        protected void Add(Delegate call) => m_Listeners.Add(call);
-        protected void Remove(Delegate call) => m_Listeners.Remove(call);
-        protected IEnumerable<T> Calls<T>() => m_Listeners.ToList().Cast<T>();
-
-        public void RemoveAllListeners() => m_Listeners.Clear();
-    }
-
-    [Serializable]
-    public class UnityEvent : UnityEventBase
-    {
-        public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
+        public void AddListener(UnityAction call) => m_Listeners.Add(call);
 
         public void Invoke()
         {
-            foreach (UnityAction call in Calls<UnityAction>())
+            foreach (UnityAction call in m_Listeners.ToList())
                 call();
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> call in Calls<UnityAction<T0>>())
-                call(arg0);
         }
     }
 }

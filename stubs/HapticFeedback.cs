@@ -5,7 +5,6 @@ public static class HapticFeedback
 {
     public enum HapticForce
     {
-        Light,
         Medium,
         Heavy,
     }

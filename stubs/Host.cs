@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         static List<Action> s_NextFrame = new List<Action>();
-        static string s_ResourcesRoot;
         static string s_PlayerPrefsFile;
         internal static int? s_PendingScene;
 
@@ -21,12 +20,8 @@ namespace UnityEngine
         /// <summary>True while Frame runs.</summary>
         public static bool InFrame { get; private set; }
 
-        /// <summary>Folder of the JSON data assets; default: Resources beside the program.</summary>
-        public static string ResourcesRoot
-        {
-            get => s_ResourcesRoot ?? Path.Combine(AppContext.BaseDirectory, "Resources");
-            set => s_ResourcesRoot = value;
-        }
+        /// <summary>Folder of the JSON data assets: Resources beside the program.</summary>
+        public static string ResourcesRoot => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>The PlayerPrefs file; default: GAME_PLAYERPREFS, else game.playerprefs.json in the current folder. Setting it rereads the prefs.</summary>
         public static string PlayerPrefsFile
@@ -66,7 +61,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame of 1/60 s: input, clocks, Start, fixed steps (FixedUpdate then physics), Update, coroutines, Invoke
-        /// timers, tweens, LateUpdate, end-of-frame coroutines, destroys, a requested scene load, SDK callbacks.
+        /// timers, tweens, LateUpdate, destroys, a requested scene load, SDK callbacks.
         /// </summary>
         public static void Frame()
         {
@@ -88,11 +83,10 @@ namespace UnityEngine
                     Physics.Simulate(Time.fixedDeltaTime);
                 });
                 RunPass(b => b.m_UpdateCall);
-                RunCoroutines(false);
+                RunCoroutines();
                 Engine.RunTimers();
                 DG.Tweening.DOTween.Update();
                 RunPass(b => b.m_LateUpdateCall);
-                RunCoroutines(true);
                 Engine.FlushDestroys();
                 if (s_PendingScene.HasValue)
                     LoadScene(s_PendingScene.Value);
@@ -119,13 +113,6 @@ namespace UnityEngine
             var prefab = new GameObject(name) { m_IsPrefabRoot = true };
             s_Prefabs[name] = prefab;
             return prefab;
-        }
-
-        /// <summary>Registers a root GameObject as a prefab asset under its name (build it before adding scripts to it).</summary>
-        public static void RegisterPrefab(GameObject prefab)
-        {
-            prefab.m_IsPrefabRoot = true;
-            s_Prefabs[prefab.name] = prefab;
         }
 
         public static GameObject GetPrefab(string name) => s_Prefabs.TryGetValue(name, out GameObject prefab) && prefab != null ? prefab : null;
@@ -207,11 +194,11 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine coroutine in Engine.s_Coroutines.ToArray())
             {
-                if (coroutine.IsReady(endOfFrame))
+                if (coroutine.IsReady())
                     coroutine.Step();
             }
         }

@@ -6,19 +6,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
-        Backspace,
-        Tab,
-        Return,
-        Escape,
-        Space,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        UpArrow,
-        DownArrow,
         RightArrow,
-        LeftArrow,
-        Mouse0,
     }
 
     public static class Input
@@ -36,7 +24,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && (s_Held || s_Down);
         public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;
         public static bool GetKeyDown(KeyCode key) => s_Keys.Contains(key);
-        public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
 
         internal static void BeginFrame()
         {

@@ -34,24 +34,17 @@ namespace UnityEngine
         public static bool operator !=(Object x, Object y) => !(x == y);
         public static implicit operator bool(Object exists) => !IsNull(exists);
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Engine.Instantiate(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Instantiate(original, null, false, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Instantiate(original, parent, false, position, rotation);
 
-        /// <summary>Destroys at the end of the frame (after t seconds of scaled time first, when given).</summary>
-        public static void Destroy(Object obj, float t = 0f)
+        /// <summary>Destroys at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj))
-                return;
-            if (t > 0f)
-                Engine.AddTimer(t, null, null, () => Engine.s_PendingDestroy.Add(obj));
-            else
+            if (!IsNull(obj))
                 Engine.s_PendingDestroy.Add(obj);
         }
-
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -60,7 +53,6 @@ namespace UnityEngine
                 gameObject.transform.root.gameObject.m_DontDestroyOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectOfType<T>(false);
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)Engine.FindObjects(typeof(T), includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
@@ -73,9 +65,6 @@ namespace UnityEngine
         internal bool m_IsPrefabRoot;
         internal bool m_DontDestroyOnLoad;
         internal Transform m_Transform;
-
-        public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
@@ -97,7 +86,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
 
@@ -112,8 +100,6 @@ namespace UnityEngine
             Engine.Sync(this);
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         /// <summary>Adds the components named by [RequireComponent] first; adding a RectTransform replaces the Transform.</summary>
@@ -125,11 +111,8 @@ namespace UnityEngine
                 return m_Transform;
             foreach (RequireComponent require in componentType.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (required != null && GetComponent(required) == null)
-                        AddComponent(required);
-                }
+                if (GetComponent(require.m_Type0) == null)
+                    AddComponent(require.m_Type0);
             }
             Component component = (Component)Activator.CreateInstance(componentType, true);
             Engine.Attach(this, component);
@@ -150,20 +133,12 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() => m_Components.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => m_Components.Where(type.IsInstanceOfType).ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             var found = new List<Component>();
             CollectInChildren(type, includeInactive, found);
@@ -178,21 +153,6 @@ namespace UnityEngine
             foreach (Transform child in m_Transform.m_Children)
                 child.m_GameObject.CollectInChildren(type, includeInactive, found);
         }
-
-        public T GetComponentInParent<T>(bool includeInactive = false) => GetComponentsInParent<T>(includeInactive).FirstOrDefault();
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var found = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (includeInactive || t.m_GameObject.activeInHierarchy)
-                    found.AddRange(t.m_GameObject.m_Components.OfType<T>());
-            }
-            return found.ToArray();
-        }
-
-        public static GameObject Find(string name) => Engine.SceneGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     }
 
     public class Component : Object
@@ -204,17 +164,10 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.m_Transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
 
         /// <summary>Active and (for a Behaviour) enabled, in the scene: the state that gets OnEnable and Update.</summary>
         internal virtual bool IsLive => !m_Destroyed && !m_GameObject.m_Destroyed && m_GameObject.activeInHierarchy && !m_GameObject.IsAsset;
@@ -257,12 +210,6 @@ namespace UnityEngine
                 routine.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in Engine.s_Coroutines.Where(c => c.m_Owner == this && c.m_Root == routine).ToList())
-                coroutine.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in Engine.s_Coroutines.Where(c => c.m_Owner == this).ToList())
@@ -278,13 +225,10 @@ namespace UnityEngine
                 Debug.LogError($"Trying to Invoke method: {GetType().Name}.{methodName} couldn't be called.");
                 return;
             }
-            Engine.AddTimer(time, this, methodName, () => method.Invoke(this, null));
+            Engine.AddTimer(time, this, () => method.Invoke(this, null));
         }
 
-        public void CancelInvoke() => Engine.s_Timers.RemoveAll(t => t.m_Owner == this && t.m_Name != null);
-        public void CancelInvoke(string methodName) => Engine.s_Timers.RemoveAll(t => t.m_Owner == this && t.m_Name == methodName);
-        public bool IsInvoking() => Engine.s_Timers.Any(t => t.m_Owner == this && t.m_Name != null);
-        public bool IsInvoking(string methodName) => Engine.s_Timers.Any(t => t.m_Owner == this && t.m_Name == methodName);
+        public void CancelInvoke() => Engine.s_Timers.RemoveAll(t => t.m_Owner == this);
     }
 
     public class ScriptableObject : Object
@@ -315,7 +259,6 @@ namespace UnityEngine
         {
             internal float m_Due;
             internal MonoBehaviour m_Owner;
-            internal string m_Name;
             internal Action m_Action;
         }
 
@@ -486,9 +429,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddTimer(float delay, MonoBehaviour owner, string name, Action action)
+        internal static void AddTimer(float delay, MonoBehaviour owner, Action action)
         {
-            s_Timers.Add(new Timer { m_Due = Time.time + delay, m_Owner = owner, m_Name = name, m_Action = action });
+            s_Timers.Add(new Timer { m_Due = Time.time + delay, m_Owner = owner, m_Action = action });
         }
 
         /// <summary>Runs the timers due by now that existed when the pass began, earliest first.</summary>
@@ -499,7 +442,7 @@ namespace UnityEngine
             {
                 if (!s_Timers.Remove(timer))
                     continue;
-                if (timer.m_Owner is null || !timer.m_Owner.m_Destroyed)
+                if (!timer.m_Owner.m_Destroyed)
                     Call(timer.m_Action);
             }
         }
@@ -632,8 +575,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, source.m_Transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             copy.m_ActiveSelf = source.m_ActiveSelf;
-            copy.layer = source.layer;
-            copy.tag = source.tag;
             map[source] = copy;
             map[source.m_Transform] = copy.m_Transform;
             foreach (Component component in source.m_Components)

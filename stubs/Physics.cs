@@ -1,16 +1,12 @@
 // Stand-in for the Unity engine's physics: sphere and box colliders whose overlaps raise OnTriggerEnter/Stay/Exit
 // after each fixed step, and simple rigidbodies that integrate gravity and velocity.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
-        Acceleration,
         Impulse,
-        VelocityChange,
     }
 
     public class Collider : Component
@@ -44,7 +40,6 @@ namespace UnityEngine
         [SerializeField] private Vector3 m_Center = Vector3.zero;
         [SerializeField] private float m_Radius = 0.5f;
 
-        public Vector3 center { get => m_Center; set => m_Center = value; }
         public float radius { get => m_Radius; set => m_Radius = value; }
 
         internal Vector3 WorldCenter => transform.TransformPoint(m_Center);
@@ -86,28 +81,19 @@ namespace UnityEngine
         [SerializeField] private float m_Mass = 1f;
 
         public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
-        public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
-        public float mass { get => m_Mass; set => m_Mass = value; }
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>An impulse (the only ForceMode here): the velocity changes by force / mass.</summary>
+        public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (m_IsKinematic)
-                return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / m_Mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / m_Mass; break;
-                case ForceMode.VelocityChange: velocity += force; break;
-            }
+            if (!m_IsKinematic)
+                velocity += force / m_Mass;
         }
 
         public void MovePosition(Vector3 position) => transform.position = position;
-        public void MoveRotation(Quaternion rotation) => transform.rotation = rotation;
 
         internal void Integrate(float dt)
         {

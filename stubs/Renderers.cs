@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine's graphics: placeholder materials, textures, sprites, renderers, particle systems
-// and animators that keep their state but draw nothing, and the Camera's screen/world projection.
-using System;
+// Stand-in for the Unity engine's graphics: placeholder materials, sprites, renderers, particle systems and
+// animators that draw nothing (renderers and animators keep their state), and the Camera's screen-to-world projection.
 using System.Linq;
 
 namespace UnityEngine
@@ -30,19 +29,6 @@ namespace UnityEngine
         private bool m_OwnsFirst;
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isVisible => m_Enabled && gameObject.activeInHierarchy;
-
-        public Material sharedMaterial
-        {
-            get => m_Materials.Length > 0 ? m_Materials[0] : null;
-            set
-            {
-                if (m_Materials.Length == 0)
-                    m_Materials = new Material[1];
-                m_Materials[0] = value;
-                m_OwnsFirst = false;
-            }
-        }
 
         public Material material
         {
@@ -57,7 +43,6 @@ namespace UnityEngine
                 }
                 return m_Materials[0];
             }
-            set => sharedMaterial = value;
         }
 
         /// <summary>A copy of the array: changing a slot of it changes nothing until it is assigned back.</summary>
@@ -70,8 +55,6 @@ namespace UnityEngine
                 m_OwnsFirst = false;
             }
         }
-
-        public Material[] sharedMaterials { get => m_Materials.ToArray(); set => m_Materials = value.ToArray(); }
     }
 
     public class MeshRenderer : Renderer
@@ -84,7 +67,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -101,32 +83,19 @@ namespace UnityEngine
     public enum ParticleSystemStopBehavior
     {
         StopEmittingAndClear,
-        StopEmitting,
     }
 
-    /// <summary>Keeps whether it plays; Play/Pause/Stop with children (the default) reach the particle systems below too.</summary>
+    /// <summary>Draws nothing, so Play, Pause and Stop have nothing to do.</summary>
     public sealed class ParticleSystem : Component
     {
-        private bool m_IsPlaying;
-        private bool m_IsPaused;
-
-        public bool isPlaying => m_IsPlaying;
-
-        public void Play(bool withChildren = true) => ForEach(withChildren, p => { p.m_IsPlaying = true; p.m_IsPaused = false; });
-        public void Pause(bool withChildren = true) => ForEach(withChildren, p => { p.m_IsPaused = p.m_IsPlaying || p.m_IsPaused; p.m_IsPlaying = false; });
-        public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) => ForEach(withChildren, p => { p.m_IsPlaying = false; p.m_IsPaused = false; });
-
-        void ForEach(bool withChildren, Action<ParticleSystem> action)
-        {
-            foreach (ParticleSystem system in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
-                action(system);
-        }
+        public void Play() { }
+        public void Pause() { }
+        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) { }
     }
 
     public enum AnimatorUpdateMode
     {
         Normal,
-        AnimatePhysics,
         UnscaledTime,
     }
 
@@ -134,7 +103,6 @@ namespace UnityEngine
     {
         AlwaysAnimate,
         CullUpdateTransforms,
-        CullCompletely,
     }
 
     /// <summary>Animates nothing; remembers the state last played (CurrentState) and its parameters.</summary>
@@ -147,7 +115,7 @@ namespace UnityEngine
         /// <summary>The name of the state last given to Play (empty until then).</summary>
         public string CurrentState { get; private set; } = string.Empty;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => CurrentState = stateName;
+        public void Play(string stateName) => CurrentState = stateName;
     }
 
     /// <summary>A perspective camera (vertical fieldOfView) looking along its forward over the 1080x1920 screen.</summary>
@@ -167,16 +135,6 @@ namespace UnityEngine
             float x = (position.x / Screen.width * 2f - 1f) * halfHeight * aspect;
             float y = (position.y / Screen.height * 2f - 1f) * halfHeight;
             return transform.position + transform.rotation * new Vector3(x, y, position.z);
-        }
-
-        /// <summary>The screen point in pixels, z being the distance in front of the camera.</summary>
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
-            if (Mathf.Abs(halfHeight) < 1e-6f)
-                return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, local.z);
-            return new Vector3((local.x / (halfHeight * aspect) + 1f) * 0.5f * Screen.width, (local.y / halfHeight + 1f) * 0.5f * Screen.height, local.z);
         }
     }
 }

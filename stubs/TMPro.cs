@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         [UnityEngine.SerializeField] private string m_text = string.Empty;
         public virtual string text { get => m_text; set => m_text = value ?? string.Empty; }

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine's Time and coroutines: simulated clocks advanced by the host's frame loop
-// (1/60 s a frame), timeScale, fixed steps, and coroutines with null, WaitForSeconds (scaled time),
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitUntil, WaitWhile, nested IEnumerator and Coroutine yields.
+// (1/60 s a frame), timeScale, fixed steps, and coroutines with null, WaitForSeconds (scaled time) and
+// WaitForSecondsRealtime yields.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -27,7 +26,6 @@ namespace UnityEngine
         /// <summary>The last frame's scaled duration; inside FixedUpdate, fixedDeltaTime.</summary>
         public static float deltaTime => s_InFixedStep ? fixedDeltaTime : s_DeltaTime;
 
-        public static float fixedTime => (float)s_FixedTime;
         public static float unscaledTime => (float)s_UnscaledTime;
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => (float)s_UnscaledTime;
@@ -77,77 +75,40 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
     /// <summary>Waits for seconds of scaled time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
 
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    /// <summary>Waits for seconds of real time (timeScale ignored), counted from the first check (a nested IEnumerator).</summary>
+    public class WaitForSecondsRealtime : IEnumerator
     {
-    }
-
-    /// <summary>A yield that keeps the coroutine waiting, checked once a frame, while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-
-    /// <summary>Waits for seconds of real time (timeScale ignored), counted from the first check.</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
+        readonly float m_Seconds;
         float m_WaitUntil = -1f;
 
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
 
-        public float waitTime { get; set; }
+        public object Current => null;
+        public void Reset() { }
 
-        public override bool keepWaiting
+        public bool MoveNext()
         {
-            get
-            {
-                if (m_WaitUntil < 0f)
-                    m_WaitUntil = Time.realtimeSinceStartup + waitTime;
-                bool wait = Time.realtimeSinceStartup < m_WaitUntil - 1e-5f;
-                if (!wait)
-                    m_WaitUntil = -1f;
-                return wait;
-            }
+            if (m_WaitUntil < 0f)
+                m_WaitUntil = Time.realtimeSinceStartup + m_Seconds;
+            bool wait = Time.realtimeSinceStartup < m_WaitUntil - 1e-5f;
+            if (!wait)
+                m_WaitUntil = -1f;
+            return wait;
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-
-        public override bool keepWaiting => m_Predicate();
-    }
-
     /// <summary>A running coroutine: a stack of IEnumerators (nested ones on top) and what the top one waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         object m_Wait;
@@ -157,30 +118,17 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Root = routine;
             m_Stack.Push(routine);
         }
 
         internal void Stop() => m_Done = true;
 
-        /// <summary>True when what the coroutine waits for is over (end-of-frame waits only in the end-of-frame pass).</summary>
-        internal bool IsReady(bool endOfFrame)
+        /// <summary>True when what the coroutine waits for is over.</summary>
+        internal bool IsReady()
         {
-            if (m_Done)
+            if (m_Done || Time.frameCount <= m_YieldFrame)
                 return false;
-            if (m_Wait is WaitForEndOfFrame)
-                return endOfFrame;
-            if (endOfFrame || Time.frameCount <= m_YieldFrame)
-                return false;
-            switch (m_Wait)
-            {
-                case WaitForSeconds _:
-                    return Time.time >= m_WaitUntil - 1e-5f;
-                case Coroutine other:
-                    return other.m_Done;
-                default:
-                    return true;
-            }
+            return !(m_Wait is WaitForSeconds) || Time.time >= m_WaitUntil - 1e-5f;
         }
 
         /// <summary>Runs the coroutine to its next yield.</summary>
@@ -209,12 +157,7 @@ namespace UnityEngine
                 {
                     m_Stack.Pop();
                     if (m_Stack.Count == 0)
-                    {
-                        // Coroutines that yielded this one go on at once, as in Unity.
                         m_Done = true;
-                        foreach (Coroutine waiting in Engine.s_Coroutines.Where(c => c.m_Wait == this && !c.m_Done).ToList())
-                            waiting.Step();
-                    }
                     continue;
                 }
                 object yielded = top.Current;
@@ -225,8 +168,6 @@ namespace UnityEngine
                     case WaitForSeconds wait:
                         m_WaitUntil = Time.time + wait.m_Seconds;
                         return;
-                    case Coroutine other when other.m_Done:
-                        continue;
                     case IEnumerator nested:
                         m_Stack.Push(nested);
                         continue;
