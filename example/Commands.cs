@@ -47,7 +47,7 @@ public class Commands
     /// <summary>Presses the Button on the active GameObject of that name, as a tap on it would.</summary>
     public void Click(string _Name)
     {
-        Button button = Host.SceneObjects.Where(g => g.name == _Name && g.activeInHierarchy)
+        Button button = Host.SceneObjects.Where(g => g.name == _Name && IsShown(g, true))
             .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.interactable);
         if (button == null)
             m_Output.WriteLine("no active button " + _Name);
@@ -69,7 +69,7 @@ public class Commands
     public static string Screen()
     {
         var screen = new StringBuilder();
-        GameObject[] objects = Host.SceneObjects.Where(g => g.activeInHierarchy).ToArray();
+        GameObject[] objects = Host.SceneObjects.Where(g => IsShown(g, false)).ToArray();
         screen.AppendLine($"phase: {SingletonMB<FSMManager>.Instance.currentPhase}");
         var views = objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(IsVisibleView).Select(v => v.GetType().Name);
         screen.AppendLine("views: " + string.Join(", ", views));
@@ -88,6 +88,21 @@ public class Commands
     }
 
     private static string Flat(Vector3 _Position) => string.Format(CultureInfo.InvariantCulture, "({0:0}, {1:0})", _Position.x, _Position.z);
+
+    /// <summary>
+    /// Active and drawn: no CanvasGroup above it (a hidden view's among them) is transparent, nor, for a press,
+    /// non-interactable.
+    /// </summary>
+    private static bool IsShown(GameObject _Object, bool _Pressed)
+    {
+        for (Transform transform = _Object.transform; transform != null; transform = transform.parent)
+        {
+            CanvasGroup group = transform.GetComponent<CanvasGroup>();
+            if (group != null && (group.alpha <= 0f || _Pressed && !group.interactable))
+                return false;
+        }
+        return _Object.activeInHierarchy;
+    }
 
     private static bool IsVisibleView(MonoBehaviour _Behaviour)
     {

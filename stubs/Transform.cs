@@ -55,6 +55,8 @@ namespace UnityEngine
 
         static Vector3 Inverse(Vector3 scale) => new Vector3(scale.x == 0f ? 0f : 1f / scale.x, scale.y == 0f ? 0f : 1f / scale.y, scale.z == 0f ? 0f : 1f / scale.z);
 
+        public Transform parent => m_Parent;
+
         public Transform root
         {
             get

@@ -72,7 +72,7 @@ public class JobTests
     [Fact]
     public void J04_TheBreakVideoUndoesALostRound()
     {
-        using var run = new GameRun();
+        using var run = new GameRun(_PrefsFile: GameRun.NewPrefsFile("{\"int\":{\"currency\":100}}"));
         run.Kickoff();
         var mode = (TouchdownStreakMode)GameRun.Get<GameModeManager>().GameMode;
         run.Touchdown(GameRun.Get<PlayerManager>().User);
@@ -80,8 +80,11 @@ public class JobTests
         run.Run("click SkipButton");
         run.Touchdown(run.FirstOf(Team.B));
         Assert.True(run.RunUntil(GamePhase.GAME_MODE_BREAK));
+        run.Run("wait 0.1");
         Assert.Equal(0, mode.GetCurrentStep());
-        Assert.Contains("StreakResult: DEFEAT", run.Screen());
+        string screen = run.Screen();
+        Assert.Contains("StreakResult: DEFEAT", screen);
+        Assert.Contains("SkipVideoText: OR 50", screen);
 
         run.Run("click StreakRVButton");
         Assert.Contains("[Ads] Rewarded video", run.Output.ToString());
@@ -269,10 +272,16 @@ public class MetaJobTests
         run.Run("click SkipButton");
         run.Touchdown(run.FirstOf(Team.B));
         Assert.True(run.RunUntil(GamePhase.GAME_MODE_BREAK));
+        run.Run("wait 0.1");
         Assert.Contains("SkipVideoText: OR 50", run.Screen());
         run.Run("click SkipVideoButton");
         Assert.Equal(150, GameRun.Get<UserInfo>().Currency);
         Assert.Equal(1, mode.GetCurrentStep());
+        run.Touchdown(GameRun.Get<PlayerManager>().User);
+        Assert.True(run.RunUntil(GamePhase.GAME_MODE_BREAK));
+        run.Run("wait 2");
+        Assert.Contains("CurrencyText: 150", run.Screen());
+        Assert.DoesNotContain("[Error]", run.Output.ToString());
     }
 
     [Fact]
@@ -405,6 +414,8 @@ public class MetaJobTests
             run.Touchdown(GameRun.Get<PlayerManager>().User);
             Assert.True(run.RunUntil(GamePhase.GAME_MODE_BREAK));
             Assert.Contains("[Video] Frame moved", run.Output.ToString());
+            run.Run("click SkipButton");
+            Assert.Contains("[Video] Video hidden", run.Output.ToString());
         }
     }
 
