@@ -52,17 +52,26 @@ public class Commands
         if (button == null)
             m_Output.WriteLine("no active button " + _Name);
         else
-            button.onClick.Invoke();
+            Host.Call(button.onClick.Invoke);
     }
 
-    /// <summary>The debug panel's part: sets an SROptions property, or calls its method.</summary>
+    /// <summary>The debug panel's part: sets an SROptions property, a number kept inside its NumberRange, or calls its method.</summary>
     public void Option(string _Name, string _Value)
     {
         PropertyInfo property = typeof(SROptions).GetProperty(_Name);
+        MethodInfo method = typeof(SROptions).GetMethod(_Name, Type.EmptyTypes);
         if (property != null)
-            property.SetValue(SROptions.Current, Convert.ChangeType(_Value, property.PropertyType, CultureInfo.InvariantCulture));
+            Host.Call(() => property.SetValue(SROptions.Current, InRange(property, Convert.ChangeType(_Value, property.PropertyType, CultureInfo.InvariantCulture))));
+        else if (method != null)
+            Host.Call(() => method.Invoke(SROptions.Current, null));
         else
-            typeof(SROptions).GetMethod(_Name).Invoke(SROptions.Current, null);
+            m_Output.WriteLine("unknown option " + _Name);
+    }
+
+    private static object InRange(PropertyInfo _Property, object _Value)
+    {
+        SROptions.NumberRangeAttribute range = _Property.GetCustomAttribute<SROptions.NumberRangeAttribute>();
+        return range == null ? _Value : Convert.ChangeType(Math.Clamp(Convert.ToDouble(_Value), range.Min, range.Max), _Property.PropertyType);
     }
 
     /// <summary>What the screen shows: the phase, the visible views, every active text, the players and the ball.</summary>

@@ -387,7 +387,8 @@ public class InventoryManager : SingletonMB<InventoryManager>
 
     public BallSkinData GetBallSkin(int _ID)
     {
-        return BallSkins[_ID];
+        // Clamped as GetCelebration is, so the random marker -1 resolves to the first ball.
+        return BallSkins[Mathf.Clamp(_ID, 0, BallSkins.Length - 1)];
     }
 
     public CelebrationData GetCelebration()

@@ -164,6 +164,9 @@ namespace UnityEngine
             DalmevanSauce.Reset();
         }
 
+        /// <summary>Runs a script call from outside the frame loop (a pressed button, the debug panel): an exception is logged and the game goes on, as in Unity.</summary>
+        public static void Call(Action call) => Engine.Call(call);
+
         /// <summary>Runs an action at the end of the next frame (the SDK stand-in's asynchronous answers).</summary>
         internal static void NextFrame(Action action) => s_NextFrame.Add(action);
 

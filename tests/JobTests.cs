@@ -359,6 +359,9 @@ public class MetaJobTests
         run.Run("option CharacterSize 3", "option Camera 2", "option BecomeChampion");
         Assert.Equal(1.3f, GameRun.Get<PlayerManager>().User.transform.localScale.x, 3);
         Assert.Equal(2, GameRun.Get<MainCamera>().CameraIndex);
+        run.Run("option Camera 9", "option Nope");
+        Assert.Equal(3, GameRun.Get<MainCamera>().CameraIndex);
+        Assert.Contains("unknown option Nope", run.Output.ToString());
         Assert.Equal(GameRun.Get<RankingManager>().m_RankData.m_Ranks.Length - 1, GameRun.Get<RankingManager>().CurrentRank().Rank);
         run.Run("option ResetXp");
         Assert.Equal(0, GameRun.Get<RankingManager>().CurrentRank().Rank);
@@ -394,6 +397,8 @@ public class MetaJobTests
             run.Run("click CloseSubscriptionButton", "click ShopButton", "click BALLTab");
             Assert.True(GameRun.Find("Item0Random").activeInHierarchy);
             Assert.False(GameRun.Find("Item1").activeSelf);
+            run.Run("click Item0", "click BackButton", "click PlayButton");
+            Assert.Equal(GamePhase.KICKOFF, run.Phase);
         }
         using (var run = new GameRun("With_AB_AllySpawnCloser"))
         {
