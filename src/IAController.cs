@@ -23,7 +23,16 @@ public class IAController : Controller
         m_Player = GetComponent<Player>();
         m_Ball = SingletonMB<Ball>.Instance;
         m_FsmManager = SingletonMB<FSMManager>.Instance;
+        SetPlayerData(m_PlayerData);
+    }
 
+    /// <summary>
+    /// The behaviour states are built from the data's caracs, again when the matchmaking adapts
+    /// the opponent during a match.
+    /// </summary>
+    public void SetPlayerData(PlayerData _PlayerData)
+    {
+        m_PlayerData = _PlayerData;
         m_BehaviourStateFSM = new BehaviourStateFSM();
         m_BehaviourStateFSM.Initialize(m_Player, m_PlayerData.m_BehaviourCaracs);
     }

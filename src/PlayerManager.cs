@@ -48,6 +48,8 @@ public class PlayerManager : SingletonMB<PlayerManager>
     private readonly List<Player> m_TeamAPlayers = new List<Player>();
     private readonly List<Player> m_TeamBPlayers = new List<Player>();
     private Player m_User;
+    private TeamData m_TeamBData;
+    private bool m_KickedOff;
 
     public Player User
     {
@@ -62,7 +64,16 @@ public class PlayerManager : SingletonMB<PlayerManager>
     private void OnGamePhaseChanged(GamePhase _GamePhase)
     {
         if (_GamePhase == GamePhase.GAME)
+        {
             CreateTeams();
+            m_KickedOff = false;
+        }
+        else if (_GamePhase == GamePhase.KICKOFF)
+        {
+            if (m_KickedOff)
+                PlayOnWith(m_TeamGenerator.Matchmaking(SingletonMB<GameModeManager>.Instance.GameMode.GetOpponentGenerationRules()));
+            m_KickedOff = true;
+        }
     }
 
     /// <summary>
@@ -153,7 +164,8 @@ public class PlayerManager : SingletonMB<PlayerManager>
         m_TeamBInfos.LoadRandomData();
 
         CreateTeam(Team.A, m_TeamGenerator.GetComponent<TeamRandomizer>().GenerateTeam(Team.A), nbPlayerTeamA, m_TeamAInfos);
-        CreateTeam(Team.B, m_TeamGenerator.Matchmaking(gameMode.GetOpponentGenerationRules()), nbPlayerTeamB, m_TeamBInfos);
+        m_TeamBData = m_TeamGenerator.Matchmaking(gameMode.GetOpponentGenerationRules());
+        CreateTeam(Team.B, m_TeamBData, nbPlayerTeamB, m_TeamBInfos);
 
         MainCamera.Instance.m_Player = m_User;
         OnUserCreated(m_User);
@@ -162,14 +174,42 @@ public class PlayerManager : SingletonMB<PlayerManager>
 
     private void CreateTeam(Team _Team, TeamData _TeamData, int _NbPlayers, TeamInfos _TeamInfos)
     {
-        List<PlayerData> playerDatas = new List<PlayerData>(_TeamData.m_Attackers);
-        playerDatas.AddRange(_TeamData.m_Defenders);
+        List<PlayerData> playerDatas = PlayerDatas(_TeamData);
 
         for (int i = 0; i < _NbPlayers; i++)
         {
             Player player = CreatePlayer(_Team, i, playerDatas[i % playerDatas.Count], _TeamInfos);
             GetPlayersFrom(_Team).Add(player);
             m_Players.Add(player);
+        }
+    }
+
+    /// <summary>
+    /// Attackers first, as the players are made.
+    /// </summary>
+    private static List<PlayerData> PlayerDatas(TeamData _TeamData)
+    {
+        List<PlayerData> playerDatas = new List<PlayerData>(_TeamData.m_Attackers);
+        playerDatas.AddRange(_TeamData.m_Defenders);
+        return playerDatas;
+    }
+
+    /// <summary>
+    /// At a later kickoff of the match, team B plays on with the team that the matchmaking
+    /// returned: each of its players takes the behaviour and move caracs of the new team's data.
+    /// </summary>
+    private void PlayOnWith(TeamData _TeamData)
+    {
+        if (_TeamData == m_TeamBData)
+            return;
+
+        m_TeamBData = _TeamData;
+        List<PlayerData> playerDatas = PlayerDatas(_TeamData);
+        for (int i = 0; i < m_TeamBPlayers.Count; i++)
+        {
+            PlayerData playerData = playerDatas[i % playerDatas.Count];
+            m_TeamBPlayers[i].GetComponent<IAController>().SetPlayerData(playerData);
+            m_TeamBPlayers[i].m_MoveSystem.m_PhysicBody.Initialize(playerData.m_MoveCaracs.m_MovementCaracs, playerData.m_MoveCaracs.m_BumpCaracs);
         }
     }
 

@@ -41,12 +41,14 @@ public class JobTests
 
         for (int round = 0; round < 40 && run.Phase != GamePhase.SUCCESS; round++)
         {
-            Assert.True(run.RunUntil(GamePhase.GAME_MODE_BREAK) || run.Phase == GamePhase.SUCCESS, run.Screen());
+            // The opponent gets harder after each won round, so a round can last minutes.
+            Assert.True(run.RunUntil(GamePhase.GAME_MODE_BREAK, 600) || run.Phase == GamePhase.SUCCESS, run.Screen());
             if (run.Phase == GamePhase.GAME_MODE_BREAK)
             {
                 Assert.Contains("StreakResult", run.Screen());
                 run.Run("click SkipButton");
                 Assert.Equal(GamePhase.KICKOFF, run.Phase);
+                Assert.Contains("Step: Match " + (((TouchdownStreakMode)GameRun.Get<GameModeManager>().GameMode).GetCurrentStep() + 1), run.Screen());
             }
         }
         Assert.Equal(GamePhase.SUCCESS, run.Phase);

@@ -377,7 +377,8 @@ public class MetaRuleTests
     public void TheFirstGamesOfTheNoAdsCohortRelaxTheInterstitialsUntilThreeRounds()
     {
         using var run = new GameRun("With_NoAdsFirstGames");
-        for (int i = 0; i < 3; i++)
+        run.Kickoff();
+        for (int i = 0; i < 2; i++)
             GameRun.Get<FSMManager>().ChangePhase(GamePhase.KICKOFF);
         string output = run.Output.ToString();
         Assert.Contains("Interstitial conditions: 600 s between", output);
@@ -424,5 +425,20 @@ public class MetaRuleTests
         using var run = new GameRun(_PrefsFile: GameRun.NewPrefsFile("{\"int\":{\"userXp\":10000}}"));
         run.Kickoff();
         Assert.Equal("V1Medium4", GameRun.Find("DebugInfo").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    [Fact]
+    public void AnOpponentThatScoresPlaysOnAsTheEasierTeamFromTheNextKickoff()
+    {
+        using var run = new GameRun("With_AB_Tournament60s", GameRun.NewPrefsFile("{\"int\":{\"userXp\":150}}"));
+        run.Kickoff();
+        Assert.Contains("DebugInfo: V1Medium2", run.Screen());
+        run.Touchdown(run.FirstOf(Team.B));
+        run.Run("touch 540 960", "release");
+        Assert.True(run.RunUntil(GamePhase.KICKOFF, 5));
+        Assert.Contains("DebugInfo: V1Medium1", run.Screen());
+        Player opponent = run.FirstOf(Team.B);
+        Assert.Same(Resources.Load<PlayerData>("Players/Level1Attacker"), opponent.GetComponent<IAController>().m_PlayerData);
+        Assert.Equal(Resources.Load<CharacterData>("Characters/Level1").m_MovementCaracs.m_MaxSpeed, opponent.m_MoveSystem.m_PhysicBody.OverallMaxSpeed);
     }
 }

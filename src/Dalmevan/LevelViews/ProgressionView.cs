@@ -3,8 +3,8 @@ using UnityEngine.UI;
 namespace Dalmevan.LevelViews
 {
     /// <summary>
-    /// The match's display, shown while the match is played. Each match start activates the
-    /// displayers that the game mode uses and deactivates the others.
+    /// The match's display, shown while the match is played. Each match start and kickoff activates
+    /// the displayers that the game mode uses and deactivates the others.
     /// </summary>
     public class ProgressionView : View<ProgressionView>
     {
@@ -24,7 +24,9 @@ namespace Dalmevan.LevelViews
             switch (_GamePhase)
             {
                 case GamePhase.GAME:
-                    // Shown first: the displayers need their Awake before they are activated.
+                case GamePhase.KICKOFF:
+                    // Each kickoff activates the displayers again, which refreshes the step shown;
+                    // a repeated activation subscribes nothing twice.
                     Show();
                     foreach (DataDisplayer lDisplayer in GetComponentsInChildren<DataDisplayer>(true))
                     {
@@ -32,7 +34,6 @@ namespace Dalmevan.LevelViews
                     }
                     break;
                 case GamePhase.INTRO:
-                case GamePhase.KICKOFF:
                 case GamePhase.TOUCHDOWN:
                 case GamePhase.OVERTIME:
                 case GamePhase.ENDTIME:
