@@ -8,7 +8,7 @@ public class BannerBackground : MonoBehaviour
     {
         _rect = GetComponent<RectTransform>();
         // These static events keep reaching the handlers while the object is inactive, so Show can
-        // reactivate it. OnDestroy removes them.
+        // reactivate it. OnDestroy removes them, and the premium handler.
         AdsManager.OnBannerShowing += Show;
         AdsManager.OnBannerHiding += Hide;
 
@@ -50,6 +50,10 @@ public class BannerBackground : MonoBehaviour
     {
         AdsManager.OnBannerShowing -= Show;
         AdsManager.OnBannerHiding -= Hide;
+        if (IAPManager.Instance != null)
+        {
+            IAPManager.Instance.onPremiumChanged -= OnPremiumChanged;
+        }
     }
 
 }

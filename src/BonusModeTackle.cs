@@ -28,7 +28,8 @@ public class BonusModeTackle : GameObjectiveMode
     {
         Collectable.OnCollectableCollect += OnCollectableCollect;
         // Subscribing here rather than in Init means the handlers exist for the object's whole
-        // lifetime; the finalizer removes them.
+        // lifetime; a mode that is no longer the current one leaves the static event at the next
+        // pickup, and the finalizer removes the rest.
         SingletonMB<PlayerManager>.Instance.OnUserCreated += OnUserCreated;
         m_GameModeFx = SingletonMB<GameModeFx>.Instance;
     }
@@ -63,6 +64,12 @@ public class BonusModeTackle : GameObjectiveMode
 
     private void OnCollectableCollect(Collectable _Collectable, Player _Player)
     {
+        if (GameModeManager.GameMode != this)
+        {
+            Collectable.OnCollectableCollect -= OnCollectableCollect;
+            return;
+        }
+
         if (_Collectable is Diamond)
         {
             ObjectiveProgress += 1;

@@ -36,12 +36,12 @@ public class CharacterSkin : MonoBehaviour
                 return;
 
             m_Material = value;
-            // Renderer.materials returns a copy of the array, so the slot is changed on the copy
-            // and the whole array is assigned back. Writing into the returned array alone would
-            // have no effect.
-            Material[] materials = m_MeshRenderer.materials;
+            // Renderer.sharedMaterials returns a copy of the array without copying the materials,
+            // so the slot is changed on the copy and the whole array is assigned back. Writing
+            // into the returned array alone would have no effect.
+            Material[] materials = m_MeshRenderer.sharedMaterials;
             materials[m_MaterialIndex] = value;
-            m_MeshRenderer.materials = materials;
+            m_MeshRenderer.sharedMaterials = materials;
         }
     }
 

@@ -77,7 +77,9 @@ public class CurrencyView : View<CurrencyView> {
     }
     
     public void SetCurrency(int _StartValue, int _NewValue, bool _ProgressAnim = false) {
-    
+        // A count-up still running would go on writing its own target over this one.
+        if (m_SetCurrencyProgress != null)
+            StopCoroutine(m_SetCurrencyProgress);
         m_SetCurrencyProgress = SetCurrencyProgress(_StartValue, _NewValue);
         if (_ProgressAnim) {
             StartCoroutine(m_SetCurrencyProgress);

@@ -107,7 +107,7 @@ public class Dash
 
     private void OnInputUp(Vector2 _ScreenPosition)
     {
-        if (IsDashReady)
+        if (IsDashReady && !IsDashing)
             ActiveDash();
         // Progress resets on every release, so a partial charge is lost.
         ResetProgress();
@@ -148,6 +148,8 @@ public class Dash
 
     private void InitializeDash()
     {
+        // A running dash ends now, so its delayed reset cannot move the body after this one.
+        SkipDash();
         m_PhysicBody.Speed = 0f;
         IsDashing = false;
         ResetProgress();

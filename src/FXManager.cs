@@ -70,6 +70,12 @@ public class FXManager : SingletonMB<FXManager>
                 Time.fixedDeltaTime = s_BaseFixedDeltaTime;
                 break;
             default:
+                // A slow-motion ramp stopped above ends at normal speed, as it would have.
+                if (Time.timeScale > 0 && Time.timeScale < 1)
+                {
+                    Time.timeScale = 1;
+                    Time.fixedDeltaTime = 0.02f;
+                }
                 break;
         }
     }

@@ -50,12 +50,15 @@ public class GameModeObjectiveDisplayer : DataDisplayer
             if (GameModeManager.GameMode is GameObjectiveMode)
             {
                 m_GameMode = GameModeManager.GameMode as GameObjectiveMode;
-                // No matching unsubscribe happens on deactivation, so the handler keeps refreshing
-                // hidden text.
+                // Deactivation unsubscribes, so each activation holds one subscription.
                 m_GameMode.OnObjectiveChanged += OnObjectiveChanged;
             }
 
             Refresh();
+        }
+        else if (m_GameMode != null)
+        {
+            m_GameMode.OnObjectiveChanged -= OnObjectiveChanged;
         }
     }
 

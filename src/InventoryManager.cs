@@ -471,7 +471,7 @@ public class InventoryManager : SingletonMB<InventoryManager>
 
     public int GetUnlockedCount(ShopView.EShopCategory _Category)
     {
-        return new List<PitchData>(Pitches).FindAll(x => x.Unlocked).Count;
+        return new List<UnlockableData>(GetCategoryData(_Category)).FindAll(x => x.Unlocked).Count;
     }
 
     #region Randomizer
@@ -685,7 +685,8 @@ public class InventoryTracker
             m_PossessionTime = 0;
             m_PickUpBallAt = default;
         }
-        else if (_Holder != null && _Holder.Team == Team.A)
+        // A pass to a team A player starts the next possession at once.
+        if (_Holder != null && _Holder.Team == Team.A)
         {
             m_PossessionTime = Time.time;
             m_PickUpBallAt = _YardPosition;

@@ -110,6 +110,7 @@ public class MoveSystem : MonoBehaviour
         switch (_Result)
         {
             case TackleResult.Success:
+            case TackleResult.SuccessInterception:
             case TackleResult.Nothing:
                 OnBumpEnemy(m_Player);
 

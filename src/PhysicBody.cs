@@ -289,8 +289,7 @@ public class PhysicBody : MonoBehaviour
                 MovementActive = false;
                 break;
 
-            // Unlike Sprint, this leaves MinSpeed and MinAngularSpeed as they were. The
-            // AngularSpeed set here is recomputed on its next read.
+            // Unlike Sprint, this leaves MinSpeed as it was.
             case MoveState.Run:
                 RotationActive = true;
                 CollisionActive = true;
@@ -298,7 +297,7 @@ public class PhysicBody : MonoBehaviour
                 MaxSpeed = m_MoveCaracs.m_MaxSpeed;
                 Acceleration = m_MoveCaracs.m_Acceleration;
 
-                AngularSpeed = m_MoveCaracs.m_AngularSpeedMin;
+                MinAngularSpeed = m_MoveCaracs.m_AngularSpeedMin;
                 MaxAngularSpeed = m_MoveCaracs.m_AngularSpeedMax;
 
                 BumpSpeed = 0.0f;
@@ -569,7 +568,7 @@ public class PhysicBody : MonoBehaviour
     private void OnBumpSuccess(CollisionData _CollisionData, TackleResult _Result)
     {
         m_CollisionProfil.OnBumpSuccess(_CollisionData, _Result, Player.PlayerType);
-        OnTackleResult(_CollisionData, TackleResult.Success);
+        OnTackleResult(_CollisionData, _Result);
     }
 
     private void OnBumpFrontSuperior(CollisionData _CollisionData)

@@ -19,6 +19,12 @@ public class Pitch : MonoBehaviour
         SingletonMB<PitchManager>.Instance.OnPitchModified += OnPitchChanged;
     }
 
+    private void OnDestroy()
+    {
+        if (SingletonMB<PitchManager>.Instance)
+            SingletonMB<PitchManager>.Instance.OnPitchModified -= OnPitchChanged;
+    }
+
     private void OnPitchChanged(PitchData _Newpitch)
     {
         // Null pitch data hides this pitch.

@@ -59,7 +59,7 @@ public class PitchLevelDesign : MonoBehaviour
 
         for (int i = 0; i < _SpeedUpPattern.m_SpeedUpPositions.Length; i++)
         {
-            Instantiate(this.m_SpeedUpPrefab, _SpeedUpPattern.m_SpeedUpPositions[i], Quaternion.identity);
+            m_LdElements.Add(Instantiate(this.m_SpeedUpPrefab, _SpeedUpPattern.m_SpeedUpPositions[i], Quaternion.identity).GetComponent<LevelDesignElement>());
         }
     }
 }

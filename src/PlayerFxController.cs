@@ -94,7 +94,7 @@ public class PlayerFxController : MonoBehaviour
 
     private void OnTackleResult( CollisionData _CollisionData, TackleResult _Result )
     {
-        if ( _Result == TackleResult.Success )
+        if ( _Result == TackleResult.Success || _Result == TackleResult.SuccessInterception )
         {
             // The boost effect plays only for players in the matching cohort, so the cohort string
             // must match exactly.

@@ -37,12 +37,13 @@ public class RagDoll : MonoBehaviour
     {
         for (int i = 0; i < m_Rigidbodies.Length; i++)
         {
-            // Records each part's world pose at Awake. Reset moves parts back to this pose.
+            // Records each part's local pose at Awake. Reset moves parts back to this pose, wherever
+            // the ragdoll stands.
             m_Parts.Add(new RagDollPartInfo()
             {
                 RB = m_Rigidbodies[i],
-                Position = m_Rigidbodies[i].position,
-                Rotation = m_Rigidbodies[i].rotation,
+                Position = m_Rigidbodies[i].transform.localPosition,
+                Rotation = m_Rigidbodies[i].transform.localRotation,
             });
         }
     }
@@ -98,8 +99,8 @@ public class RagDoll : MonoBehaviour
             if (m_Parts[i].RB == null) continue;
 
             m_Parts[i].RB.velocity = Vector3.zero;
-            m_Parts[i].RB.position = m_Parts[i].Position;
-            m_Parts[i].RB.rotation = m_Parts[i].Rotation;
+            m_Parts[i].RB.transform.localPosition = m_Parts[i].Position;
+            m_Parts[i].RB.transform.localRotation = m_Parts[i].Rotation;
             m_Parts[i].RB.angularVelocity = Vector3.zero;
         }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A ragdoll part's body and the pose it had at Awake, which RagDoll.Reset restores.
+/// A ragdoll part's body and the local pose it had at Awake, which RagDoll.Reset restores.
 /// </summary>
 public struct RagDollPartInfo
 {

@@ -117,7 +117,7 @@ public class TouchdownStreakMode : GameMode
         if (_Team == Team.A && m_CurrentStreak == 4)
         {
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("touchdownstreak:" + "complete");
-            GameAnalyticsSDK.GameAnalytics.NewDesignEvent("touchdownstreak:" + "completeVictories:" + m_TotalWins);
+            GameAnalyticsSDK.GameAnalytics.NewDesignEvent("touchdownstreak:" + "completeVictories:" + (m_TotalWins + 1));
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("touchdownstreak:" + "completeDefeats:" + m_TotalLosses);
         }
     }

@@ -58,8 +58,10 @@ public class UserInfo : SingletonMB<UserInfo> {
 
             return s_PersistentNickname.Value;
         }
-        // The setter assumes the getter already ran; otherwise the static is still null.
         set {
+            if(s_PersistentNickname == null) {
+                s_PersistentNickname = new PersistentVariable<string>(c_NamePrefKey, RunTimeLocalization.GetTranslation("UI_Player"));
+            }
             s_PersistentNickname.Value = value;
         }
     }
@@ -77,6 +79,9 @@ public class UserInfo : SingletonMB<UserInfo> {
             return s_PersistentVibration.Value;
         }
         set {
+            if(s_PersistentVibration == null) {
+                s_PersistentVibration = new PersistentVariable<bool>(c_VibrationPrefKey, c_DefaultVibration);
+            }
             s_PersistentVibration.Value = value;
         }
     }

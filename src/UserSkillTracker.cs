@@ -64,6 +64,9 @@ public class UserSkillTracker : SingletonMB<UserSkillTracker> {
             return s_PersistentSkillLevelStep.Value;
         }
         set {
+            if(s_PersistentSkillLevelStep == null) {
+                s_PersistentSkillLevelStep = new PersistentVariable<int>(c_SkillLevelStepPrefKey, c_DefaultSkillLevelStep);
+            }
             // Kept within 1 to c_MaxLevelSteps, so the divisor in DefineSkill is never zero.
             s_PersistentSkillLevelStep.Value = Mathf.Clamp(value, 1, c_MaxLevelSteps);
         }
@@ -81,6 +84,9 @@ public class UserSkillTracker : SingletonMB<UserSkillTracker> {
             return s_PersistentCurrentSkillLevelStep.Value;
         }
         set { 
+            if(s_PersistentCurrentSkillLevelStep == null) {
+                s_PersistentCurrentSkillLevelStep = new PersistentVariable<int>(c_CurrentSkillLevelStepPrefKey, c_DefaultCurrentSkillLevelStep);
+            }
             // skillPointMax is set in Awake; before that it is 0 and every write clamps to 0.
             s_PersistentCurrentSkillLevelStep.Value = Mathf.Clamp(value, 0, skillPointMax); 
         }

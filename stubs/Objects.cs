@@ -210,6 +210,13 @@ namespace UnityEngine
                 routine.Stop();
         }
 
+        /// <summary>Stops the coroutines that StartCoroutine started with this routine.</summary>
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine coroutine in Engine.s_Coroutines.Where(c => c.m_Owner == this && c.m_Routine == routine).ToList())
+                coroutine.Stop();
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in Engine.s_Coroutines.Where(c => c.m_Owner == this).ToList())

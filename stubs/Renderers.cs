@@ -55,6 +55,13 @@ namespace UnityEngine
                 m_OwnsFirst = false;
             }
         }
+
+        /// <summary>The same array copy as materials: the stand-in never copies the materials themselves.</summary>
+        public Material[] sharedMaterials
+        {
+            get => materials;
+            set => materials = value;
+        }
     }
 
     public class MeshRenderer : Renderer

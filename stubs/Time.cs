@@ -109,6 +109,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal readonly MonoBehaviour m_Owner;
+        internal readonly IEnumerator m_Routine;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         object m_Wait;
@@ -118,6 +119,7 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
+            m_Routine = routine;
             m_Stack.Push(routine);
         }
 

@@ -67,8 +67,11 @@ public class JobTests
         Assert.Equal(1f, gauge.fillAmount);
         float speed = body.Speed;
         run.Run("release");
-        Assert.True(body.Speed > 2.5f * speed, $"{speed} -> {body.Speed}");
+        float dash = body.Speed;
+        Assert.True(dash > 2.5f * speed, $"{speed} -> {dash}");
         Assert.Equal(0f, gauge.fillAmount);
+        run.Run("touch 540 600", "release");
+        Assert.True(body.Speed < 1.5f * dash, $"{dash} -> {body.Speed}");
     }
 
     [Fact]
@@ -101,6 +104,10 @@ public class JobTests
         run.Kickoff();
         Assert.IsType<TimeBreakMode>(GameRun.Get<GameModeManager>().GameMode);
         Assert.StartsWith("1:", GameRun.Find("CountDown").GetComponent<TMPro.TMP_Text>().text);
+        run.Touchdown(run.FirstOf(Team.A));
+        Assert.True(run.RunUntil(GamePhase.KICKOFF, 5));
+        run.Touchdown(run.FirstOf(Team.B));
+        Assert.True(run.RunUntil(GamePhase.KICKOFF, 5));
         GameRun.Get<Ball>().gameObject.SetActive(false);
         Assert.True(run.RunUntil(GamePhase.OVERTIME, 70));
         Assert.True(run.RunUntil(GamePhase.KICKOFF, 5));
@@ -135,6 +142,7 @@ public class JobTests
         Assert.True(tackles > 0);
         Assert.Equal(tackles, GameRun.Get<UserInfo>().Currency - 10 * GameRun.Get<RankingManager>().CurrentRank().Rank);
         Assert.Equal(0, GameRun.Get<DiamondRushManager>().DiamondRushProgression);
+        Assert.Equal(1, GameRun.Get<GameTracker>().NbMatchVictory);
     }
 
     [Fact]
@@ -389,7 +397,12 @@ public class MetaJobTests
     public void J17_CohortVariants()
     {
         using (var run = new GameRun("With_AB_SpeedUpOnGround"))
+        {
             Assert.Equal(4, Host.SceneObjects.Count(g => g.name == "SpeedUp(Clone)"));
+            GameRun.Find("PitchLevelDesign").GetComponent<PitchLevelDesign>().GenerateLevel();
+            Host.Frame();
+            Assert.Equal(4, Host.SceneObjects.Count(g => g.name == "SpeedUp(Clone)"));
+        }
         using (var run = new GameRun("With_NoAdsFirstGames"))
             Assert.Contains("600", run.Output.ToString());
         using (var run = new GameRun("With_AB_DiamondRushBtnReskin"))

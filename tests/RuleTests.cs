@@ -97,6 +97,12 @@ public class GameModeRuleTests
         Assert.Equal(2, mode.GetRewardXP(MatchResult.Defeat));
         Assert.Equal(2, mode.GetRewardCurrency());
         Assert.False(GameRun.Get<GameModeManager>().GameMode.IsBallActive());
+
+        run.Run("option Restart", "wait 0.1", "click PlayButton");
+        Assert.True(run.RunUntil(GamePhase.KICKOFF, 5));
+        var next = (BonusModeTackle)GameRun.Get<GameModeManager>().GameMode;
+        new GameObject("Diamond").AddComponent<Diamond>().Collect(GameRun.Get<PlayerManager>().User);
+        Assert.Equal(("+ 1", "+ 2"), (next.GetGameObjectiveProgress(), mode.GetGameObjectiveProgress()));
     }
 
     [Theory]
@@ -143,12 +149,25 @@ public class MatchRuleTests
         Player carrier = run.FirstOf(Team.B);
         Ball ball = GameRun.Get<Ball>();
         ball.Holder = carrier;
+        TackleResult result = TackleResult.Nothing;
+        int tackles = 0;
+        user.m_MoveSystem.m_PhysicBody.OnTackleResult += (collision, tackle) => result = tackle;
+        user.m_MoveSystem.OnBumpEnemy += player => tackles++;
         FaceOff(user, carrier, 60, 10);
+        carrier.transform.rotation = Quaternion.Euler(0, 180, 0);
         run.Run("wait 0.2");
         Assert.Same(user, ball.Holder);
         Assert.Equal(MoveState.Ragdoll, carrier.State);
         Assert.Equal(MoveState.BallHolder, user.State);
-        Assert.Contains(Host.SceneObjects, g => g.name == "Ragdoll(Clone)" && g.activeSelf);
+        Assert.Equal(TackleResult.SuccessInterception, result);
+        Assert.Equal(1, tackles);
+
+        // Back in the pool, the ragdoll's body keeps its pose on the root wherever the ragdoll flew.
+        GameObject ragdoll = Host.SceneObjects.First(g => g.name == "Ragdoll(Clone)" && g.activeSelf);
+        Assert.True(Quaternion.Angle(Quaternion.identity, ragdoll.transform.rotation) > 1);
+        run.Run("wait 3");
+        Assert.False(ragdoll.activeSelf);
+        Assert.True(Quaternion.Angle(Quaternion.identity, ragdoll.GetComponentInChildren<Rigidbody>(true).transform.localRotation) < 1);
     }
 
     [Fact]
@@ -307,11 +326,16 @@ public class MetaRuleTests
             ratio.Value = 1.25f;
             flag.Value = false;
             text.Value = "saved";
+            UserInfo.s_PersistentNickname = null;
+            UserInfo.s_PersistentVibration = null;
+            GameRun.Get<UserInfo>().Name = "Saved";
+            GameRun.Get<UserInfo>().IsVibration = false;
         }
         using (var run = new GameRun(_PrefsFile: prefs))
         {
             Assert.Equal((3, 1.25f, false, "saved"), (new PersistentVariable<int>("testInt", 7).Value, new PersistentVariable<float>("testFloat", 0.5f).Value,
                 new PersistentVariable<bool>("testBool", true).Value, new PersistentVariable<string>("testString", "none").Value));
+            Assert.Equal(("Saved", false), (GameRun.Get<UserInfo>().Name, GameRun.Get<UserInfo>().IsVibration));
         }
     }
 
@@ -331,6 +355,13 @@ public class MetaRuleTests
         UnlockableData distance = inventory.GetCelebration(7);
         distance.Progress = 100;
         run.Kickoff();
+        Ball ball = GameRun.Get<Ball>();
+        ball.Holder = GameRun.Get<PlayerManager>().User;
+        ball.transform.position = new Vector3(0, 0, 100);
+        ball.Holder = run.FirstOf(Team.A);
+        ball.transform.position = new Vector3(0, 0, 300);
+        ball.Holder = null;
+        Assert.Equal(130, distance.Progress, 3);
         GameRun.Get<FSMManager>().ChangePhase(GamePhase.FAILURE);
         Assert.Equal(0, distance.Progress);
         Assert.Equal(EUnlockingTimeframe.ONE_GAME, distance.m_UnlockingTimeframe);
@@ -341,11 +372,22 @@ public class MetaRuleTests
     {
         using var run = new GameRun();
         InventoryManager inventory = GameRun.Get<InventoryManager>();
-        inventory.Equip(ShopView.EShopCategory.COLOR, 1);
+        inventory.Equip(ShopView.EShopCategory.COLOR, 4);
+        Assert.Contains("[GameAnalytics] equip:COLOR:4", run.Output.ToString());
         for (int i = 0; i < 30; i++)
-            Assert.NotEqual(1, inventory.GetOpponentTeamColor().ID);
+            Assert.NotEqual(4, inventory.GetOpponentTeamColor().ID);
         Assert.Equal(0, inventory.GetCelebration(-1).ID);
         Assert.Null(inventory.GetPitch(-1));
+    }
+
+    [Fact]
+    public void ADestroyedPitchNoLongerHearsThePitchChoice()
+    {
+        using var run = new GameRun();
+        Pitch pitch = GameRun.Get<PitchManager>().GetComponentsInChildren<Pitch>(true)[1];
+        Object.Destroy(pitch.gameObject);
+        Host.Frame();
+        Assert.DoesNotContain<object>(pitch, GameRun.Get<PitchManager>().OnPitchModified.GetInvocationList().Select(d => d.Target));
     }
 
     [Fact]

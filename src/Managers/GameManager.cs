@@ -413,9 +413,9 @@ namespace Managers
                     else
                     {
                         m_FsmManager.ChangePhase(GamePhase.TOUCHDOWN);
-                        // After a regular goal, the next kickoff is queued 120 seconds out and
+                        // After a regular goal, the next kickoff is queued 3 seconds out and
                         // goes through an interstitial first.
-                        m_ActionDelayer.DelayAction(120f, LoadKickOffAfterFS);
+                        m_ActionDelayer.DelayAction(3f, LoadKickOffAfterFS);
                     }
 
                     break;
@@ -482,13 +482,12 @@ namespace Managers
         public void LoadGameOver()
         {
             m_Ball.Holder = null;
-            // Taken from the raw scores, so a draw counts as FAILURE. A game-mode Success changes
-            // only the phase shown; the XP refresh and OnGameOver still receive this value.
+            // Taken from the raw scores, so a draw counts as FAILURE, unless the game mode declares
+            // a Success; the phase shown, the XP refresh and OnGameOver all receive this value.
             GamePhase finalState = (m_ScoreTeamA > m_ScoreTeamB) ? GamePhase.SUCCESS : GamePhase.FAILURE;
             if (m_GameModeManager.GameMode.MatchResult == MatchResult.Success)
-                m_FsmManager.ChangePhase(GamePhase.SUCCESS);
-            else
-                m_FsmManager.ChangePhase(finalState);
+                finalState = GamePhase.SUCCESS;
+            m_FsmManager.ChangePhase(finalState);
 
             RankingManager.Instance.RefreshXP(finalState);
             OnGameOver(finalState);
