@@ -131,7 +131,7 @@ public class Ball : SingletonMB<Ball>
 
         for (int i = 0; i < players.Count; i++)
         {
-            float sqrDistance = players[i].SqrtDistanceFrom(transform);
+            float sqrDistance = players[i].SqrDistanceFrom(transform);
             if (sqrDistance <= nearestSqrDistance && players[i].State != MoveState.Bumped && players[i].State != MoveState.Ragdoll)
             {
                 nearest = players[i];

@@ -14,7 +14,7 @@ public static class BehaviourMethods
 
         for (int i = 0; i < _Players.Count; i++)
         {
-            float sqrDistance = _Players[i].SqrtDistanceFrom(_Target);
+            float sqrDistance = _Players[i].SqrDistanceFrom(_Target);
             if (sqrDistance < nearestSqrDistance)
             {
                 nearest = _Players[i];
@@ -26,7 +26,7 @@ public static class BehaviourMethods
     }
 
     /// <summary>
-    /// Away from the allies closer than Constants.MoveSystem.c_SqrtDistanceSeparation (squared);
+    /// Away from the allies closer than Constants.MoveSystem.c_SqrDistanceSeparation (squared);
     /// zero when none is.
     /// </summary>
     public static Vector2 SeparationDirection(Player _Player)
@@ -36,7 +36,7 @@ public static class BehaviourMethods
 
         for (int i = 0; i < allies.Count; i++)
         {
-            if (allies[i] != _Player && _Player.SqrtDistanceFrom(allies[i].transform) < Constants.MoveSystem.c_SqrtDistanceSeparation)
+            if (allies[i] != _Player && _Player.SqrDistanceFrom(allies[i].transform) < Constants.MoveSystem.c_SqrDistanceSeparation)
             {
                 separation += _Player.transform.position - allies[i].transform.position;
             }
@@ -70,7 +70,7 @@ public static class BehaviourMethods
     /// </summary>
     public static List<Player> GetPlayersWithinDistanceFromTarget(Transform _Target, float _SqrDistance, Transform _Excluded)
     {
-        return SingletonMB<PlayerManager>.Instance.GetPlayers().FindAll(x => x.transform != _Excluded && x.SqrtDistanceFrom(_Target) <= _SqrDistance);
+        return SingletonMB<PlayerManager>.Instance.GetPlayers().FindAll(x => x.transform != _Excluded && x.SqrDistanceFrom(_Target) <= _SqrDistance);
     }
 
     public static List<Player> GetOpponentsWithinDistanceFromTarget(Player _Target, float _SqrDistance)

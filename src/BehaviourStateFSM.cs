@@ -15,10 +15,10 @@ public class BehaviourStateFSM
     /// </summary>
     public void Initialize (Player _Player, BehaviourCaracsData _CaracsData)
     {
-        PlayerManager d = SingletonMB<PlayerManager>.Instance;
-        List<Player> ally = d.GetPlayersFrom(_Player.Team);
+        PlayerManager playerManager = SingletonMB<PlayerManager>.Instance;
+        List<Player> ally = playerManager.GetPlayersFrom(_Player.Team);
         // Any team other than A is treated as facing Team A.
-        List<Player> opponent = d.GetPlayersFrom(_Player.Team == Team.A ? Team.B : Team.A);
+        List<Player> opponent = playerManager.GetPlayersFrom(_Player.Team == Team.A ? Team.B : Team.A);
         States[BState.BumpNearestToBall] = new BumpNearestToBall(_Player, opponent, _CaracsData.m_BumpNearestToBall);
         States[BState.PredictRushBallHolder] = new PredictRushBallHolder(_Player, _CaracsData.m_PredictRushBallHolder);
         States[BState.DodgeNearestToSelf] = new DodgeNearestToSelf(_Player, _CaracsData.m_DodgeNearestToSelf);
@@ -27,7 +27,7 @@ public class BehaviourStateFSM
         States[BState.DefendTouchDown] = new DefendTouchDown(_Player, _CaracsData.m_DefendTouchDown);
         States[BState.DefendBallHolder] = new DefendBallHolder(_Player);
         States[BState.OrbitingBallHolder] = new OrbitBallHolder(_Player, opponent);
-        States[BState.StraightForwardAndDodge] = new StraightForwardAndDodgeNearest(_Player, d.User, _CaracsData.m_DodgeNearestToSelf);
+        States[BState.StraightForwardAndDodge] = new StraightForwardAndDodgeNearest(_Player, playerManager.User, _CaracsData.m_DodgeNearestToSelf);
 
         // Every state gets the same ally list, StandBy included.
         for (int i = 0; i < States.Count; i++)

@@ -129,10 +129,10 @@ public class BonusModeTackle : GameObjectiveMode
     public override bool IsOver()
     {
         // Golden goal ends the time condition at once; otherwise the clock has to reach zero.
-        bool lDuration = (GameManager.TimeLeft <= 0 && !GameManager.IsGoldenGoal()) || GameManager.IsGoldenGoal();
+        bool lIsTimeOver = (GameManager.TimeLeft <= 0 && !GameManager.IsGoldenGoal()) || GameManager.IsGoldenGoal();
         // Over only after ModeValue periods have finished, each of which bumps m_CurrentTime in
         // OnGameOver.
-        return m_CurrentTime >= GameModeManager.ModeValue && lDuration;
+        return m_CurrentTime >= GameModeManager.ModeValue && lIsTimeOver;
     }
 
     public override string GetModeTitle()

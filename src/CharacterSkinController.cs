@@ -66,9 +66,9 @@ public class CharacterSkinController : MonoBehaviour
         // other category falls back to Idle.
         if (m_IsInCelebrationCategory)
         {
-            CelebrationData c = m_InventoryManager.GetCelebration();
+            CelebrationData celebration = m_InventoryManager.GetCelebration();
             RefreshCharacterSkin(m_SkinData);
-            InitializeCelebration(c);
+            InitializeCelebration(celebration);
             PlayCelebration();
         }
         else
@@ -102,9 +102,9 @@ public class CharacterSkinController : MonoBehaviour
     }
     private void SetUserPrefs()
     {
-        PlayerSkinData p = m_InventoryManager.GetPlayerSkin();
-        TeamColorData c = m_InventoryManager.GetPlayerTeamColor();
-        InitializeCharacterSkin(c, p);
+        PlayerSkinData skinData = m_InventoryManager.GetPlayerSkin();
+        TeamColorData colorData = m_InventoryManager.GetPlayerTeamColor();
+        InitializeCharacterSkin(colorData, skinData);
     }
 
     private void OnCharacterSkinAnimatorReady()
@@ -218,17 +218,17 @@ public class CharacterSkinController : MonoBehaviour
         {
             m_PoolManager.CreatePool(_SkinData.m_Key, _SkinData.m_SkinPrefab, 12);
         }
-        CharacterSkin s = m_PoolManager.GetInstance(_SkinData.m_Key).GetComponent<CharacterSkin>();
+        CharacterSkin newSkin = m_PoolManager.GetInstance(_SkinData.m_Key).GetComponent<CharacterSkin>();
         // The new instance takes the world position and rotation of the one it replaces, or the
         // origin when there was none.
-        s.transform.position = m_CharacterSkin != null ? m_CharacterSkin.transform.position : Vector3.zero;
-        s.transform.SetParent(transform);
-        s.transform.rotation = m_CharacterSkin != null ? m_CharacterSkin.transform.rotation : Quaternion.identity;
-        s.transform.localScale = _SkinData.m_SkinPrefab.transform.localScale;
+        newSkin.transform.position = m_CharacterSkin != null ? m_CharacterSkin.transform.position : Vector3.zero;
+        newSkin.transform.SetParent(transform);
+        newSkin.transform.rotation = m_CharacterSkin != null ? m_CharacterSkin.transform.rotation : Quaternion.identity;
+        newSkin.transform.localScale = _SkinData.m_SkinPrefab.transform.localScale;
         // The rest position is the prefab's own position plus the per-skin offset. SetSkinTo later
         // restores it as a local position.
-        s.Initialize(_SkinData.m_SkinPrefab.transform.position + _SkinData.m_PrefabPositionOffset, _SkinData);
-        s.OnAnimatorReady += OnCharacterSkinAnimatorReady;
-        return s;
+        newSkin.Initialize(_SkinData.m_SkinPrefab.transform.position + _SkinData.m_PrefabPositionOffset, _SkinData);
+        newSkin.OnAnimatorReady += OnCharacterSkinAnimatorReady;
+        return newSkin;
     }
 }

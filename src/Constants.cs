@@ -143,7 +143,7 @@ public static class Constants
         public const float c_MaxSpeedRandom = 5;
         public const float c_TouchDownOffset = 25;
 
-        public const float c_SqrtDistanceSeparation = 200;
+        public const float c_SqrDistanceSeparation = 200;
     }
 
     /// <summary>

@@ -30,14 +30,14 @@ public class DefendTouchDown : BehaviourState
     {
         m_Delayer.Update(() =>
         {
-            Vector2 target = new Vector2(m_Player.transform.position.x, m_Player.transform.position.z);
-            Vector2 directionX = (new Vector2(m_Ball.transform.position.x, m_Ball.transform.position.z) - target);
-            directionX.Normalize();
+            Vector2 playerPosition = new Vector2(m_Player.transform.position.x, m_Player.transform.position.z);
+            Vector2 directionToBall = (new Vector2(m_Ball.transform.position.x, m_Ball.transform.position.z) - playerPosition);
+            directionToBall.Normalize();
 
             // Near its own goal line the player follows the ball on both axes.
             if (IsCloseToTouchdown(m_Player.Team))
             {
-                m_Delayer.m_LastDirection.y = directionX.y;
+                m_Delayer.m_LastDirection.y = directionToBall.y;
             }
 
             else if (!IsBetweenBallAndTouchdown(m_Player.Team))
@@ -45,7 +45,7 @@ public class DefendTouchDown : BehaviourState
                 m_Delayer.m_LastDirection.y = m_Player.Team == Team.A ? -1 : 1;
             }
 
-            m_Delayer.m_LastDirection.x = directionX.x;
+            m_Delayer.m_LastDirection.x = directionToBall.x;
         });
 
         return m_Delayer.m_LastDirection;

@@ -45,7 +45,7 @@ public class GameModeManager : SingletonMB<GameModeManager>
         m_GameManager.ChangeGameTime(0);
     }
 
-    private GameModeSettings SetGameModeSettings()
+    private GameModeSettings GetGameModeSettings()
     {
         var playerCohort = DalmevanSauce.GetPlayerCohort();
         switch (playerCohort)
@@ -120,8 +120,8 @@ public class GameModeManager : SingletonMB<GameModeManager>
     private void Start()
     {
         // Settings are resolved in Start, so the tutorial and bonus-round state read by
-        // SetGameModeSettings come from those managers after their own Awake.
-        SetupGameMode(SetGameModeSettings());
+        // GetGameModeSettings come from those managers after their own Awake.
+        SetupGameMode(GetGameModeSettings());
         GameMode.Init();
     }
 

@@ -11,14 +11,14 @@ public class GameModeView : View<GameModeView>
     public BestOfSeriesSubView m_BestOfSeriesSubView;
     public WinStreakSubView m_WinStreakSubView;
 
-    private GameModeManager m_GameMode;
+    private GameModeManager m_GameModeManager;
     private AdsManager m_AdsManager;
 
     protected override void Awake()
     {
         base.Awake();
 
-        m_GameMode = SingletonMB<GameModeManager>.Instance;
+        m_GameModeManager = SingletonMB<GameModeManager>.Instance;
         m_AdsManager = SingletonMB<AdsManager>.Instance;
     }
 
@@ -42,9 +42,9 @@ public class GameModeView : View<GameModeView>
         base.Show();
 
         // At most one sub view is visible, and none for any other mode.
-        m_TimeBreakSubView.SetVisible(m_GameMode.GameMode is TimeBreakMode);
-        m_BestOfSeriesSubView.SetVisible(m_GameMode.GameMode is BestOfSeriesMode);
-        m_WinStreakSubView.SetVisible(m_GameMode.GameMode is TouchdownStreakMode);
+        m_TimeBreakSubView.SetVisible(m_GameModeManager.GameMode is TimeBreakMode);
+        m_BestOfSeriesSubView.SetVisible(m_GameModeManager.GameMode is BestOfSeriesMode);
+        m_WinStreakSubView.SetVisible(m_GameModeManager.GameMode is TouchdownStreakMode);
 	}
 
     public void OnSkip()
@@ -56,7 +56,7 @@ public class GameModeView : View<GameModeView>
     private void Skip()
     {
         // The break ends before the phase change, and the KICKOFF phase also hides this view.
-        m_GameMode.GameMode.OnGameStopBreak();
+        m_GameModeManager.GameMode.OnGameStopBreak();
         m_FsmManager.ChangePhase(GamePhase.KICKOFF);
     }
 

@@ -48,10 +48,10 @@ public class OneVersusMany : GameMode
 
     public override bool IsOver()
     {
-        bool lDuration = (GameManager.TimeLeft <= 0 && !GameManager.IsGoldenGoal()) || GameManager.IsGoldenGoal();
+        bool lIsTimeOver = (GameManager.TimeLeft <= 0 && !GameManager.IsGoldenGoal()) || GameManager.IsGoldenGoal();
         // Over only once ModeValue periods are done and the clock has expired, or on a golden
         // goal.
-        return m_CurrentTime >= GameModeManager.ModeValue && lDuration;
+        return m_CurrentTime >= GameModeManager.ModeValue && lIsTimeOver;
     }
 
     public override OpponentGenerationRules GetOpponentGenerationRules()

@@ -21,15 +21,15 @@ public class PersistentTeamInfos : TeamInfos
     public PersistentTeamInfos(int _ID)
     {
         this.m_ID = _ID;
-        string teamName = "tournamentTeam" + _ID;
-        this.m_ColorID = new PersistentVariable<int>(teamName + "color", 0);
-        this.m_SkinID = new PersistentVariable<int>(teamName + "skin", 0);
+        string keyPrefix = "tournamentTeam" + _ID;
+        this.m_ColorID = new PersistentVariable<int>(keyPrefix + "color", 0);
+        this.m_SkinID = new PersistentVariable<int>(keyPrefix + "skin", 0);
         // The name defaults to empty, and every number defaults to 0.
-        this.m_Name = new PersistentVariable<string>(teamName + "name", string.Empty);
-        this.m_Rank = new PersistentVariable<int>(teamName + "rank", 0);
-        this.m_Step = new PersistentVariable<int>(teamName + "step", 0);
-        this.m_LosingScore = new PersistentVariable<int>(teamName + "losingscore", 0);
-        this.m_PlayerScore = new PersistentVariable<int>(teamName + "playerscore", 0);
+        this.m_Name = new PersistentVariable<string>(keyPrefix + "name", string.Empty);
+        this.m_Rank = new PersistentVariable<int>(keyPrefix + "rank", 0);
+        this.m_Step = new PersistentVariable<int>(keyPrefix + "step", 0);
+        this.m_LosingScore = new PersistentVariable<int>(keyPrefix + "losingscore", 0);
+        this.m_PlayerScore = new PersistentVariable<int>(keyPrefix + "playerscore", 0);
 
         // Needs the RankingManager instance at construction time. The icon is set once from the
         // stored rank and does not follow later changes to Rank.

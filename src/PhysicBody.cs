@@ -395,7 +395,7 @@ public class PhysicBody : MonoBehaviour
     /// </summary>
     private float DefineColliderRadius(Player _Player, Player _BallHolder)
     {
-        bool isThisPlayerAI = _Player.Team == Team.A;
+        bool isThisPlayerTeamA = _Player.Team == Team.A;
         bool isThisPlayerHuman = _Player.PlayerType == PlayerType.Human;
 
         if (_Player == _BallHolder)
@@ -404,7 +404,7 @@ public class PhysicBody : MonoBehaviour
             {
                 return 2.0f;
             }
-            if (isThisPlayerAI)
+            if (isThisPlayerTeamA)
             {
                 return 5.0f;
             }
@@ -416,7 +416,7 @@ public class PhysicBody : MonoBehaviour
         {
             return 8.0f;
         }
-        if (!isThisPlayerAI)
+        if (!isThisPlayerTeamA)
         {
             return 2.0f;
         }

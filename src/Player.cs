@@ -124,11 +124,11 @@ public class Player : MappedObject
     /// <summary>
     /// Returns the squared distance, so compare it against squared thresholds.
     /// </summary>
-    public float SqrtDistanceFrom(Transform _Target)
+    public float SqrDistanceFrom(Transform _Target)
     {
         return Vector3.SqrMagnitude(_Target.transform.position - m_Transform.position);
     }
-    public float SqrtDistanceFrom(Vector3 _TargetPosition)
+    public float SqrDistanceFrom(Vector3 _TargetPosition)
     {
         return Vector3.SqrMagnitude(_TargetPosition - m_Transform.position);
     }

@@ -23,7 +23,7 @@ public class PredictRushBallHolder : BehaviourState
         {
             Vector3 holderPosition = m_Ball.Holder.transform.position;
             PhysicBody holderBody = m_Ball.Holder.m_MoveSystem.m_PhysicBody;
-            float timeToReach = Mathf.Sqrt(m_Player.SqrtDistanceFrom(holderPosition)) / m_Player.m_MoveSystem.m_PhysicBody.MaxSpeed;
+            float timeToReach = Mathf.Sqrt(m_Player.SqrDistanceFrom(holderPosition)) / m_Player.m_MoveSystem.m_PhysicBody.MaxSpeed;
 
             m_Delayer.m_LastDirection = BehaviourMethods.PlayerMoveTowardsTarget(m_Player, holderPosition + holderBody.Direction * holderBody.Speed * timeToReach);
         });

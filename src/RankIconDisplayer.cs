@@ -54,8 +54,8 @@ public class RankIconDisplayer : DataDisplayer
     public override void Refresh()
     {
         // Each instance reads only its own serialized team, so one prefab can serve either side.
-        TeamInfos lOponents = PlayerManager.GetTeamInfo(m_Team);
+        TeamInfos lTeamInfo = PlayerManager.GetTeamInfo(m_Team);
         
-        DisplayRankIcon(lOponents.RankIcon);
+        DisplayRankIcon(lTeamInfo.RankIcon);
     }
 }

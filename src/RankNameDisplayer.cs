@@ -20,7 +20,7 @@ public class RankNameDisplayer : DataDisplayer
         get { return m_RankingManager == null ? m_RankingManager = SingletonMB<RankingManager>.Instance : m_RankingManager; }
     }
     
-    public void DisplayRankColor(string _RankName)
+    public void DisplayRankName(string _RankName)
     {
         if ( m_RankText )
         {
@@ -44,7 +44,7 @@ public class RankNameDisplayer : DataDisplayer
 
     public override void Reset()
     {
-        DisplayRankColor("");
+        DisplayRankName("");
     }
 
     public override void Refresh()
@@ -54,6 +54,6 @@ public class RankNameDisplayer : DataDisplayer
         // space.
         string lRankName = $"{RunTimeLocalization.GetRank(lRanking.RankStep)} {lRanking.RankDivision}";
         
-        DisplayRankColor(lRankName);
+        DisplayRankName(lRankName);
     }
 }

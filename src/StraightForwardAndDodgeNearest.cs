@@ -23,7 +23,7 @@ public class StraightForwardAndDodgeNearest : BehaviourState
     {
         m_Delayer.Update(() =>
         {
-            m_Delayer.m_LastDirection = m_Player.SqrtDistanceFrom(m_Target.transform) < m_SqDetectionDistance
+            m_Delayer.m_LastDirection = m_Player.SqrDistanceFrom(m_Target.transform) < m_SqDetectionDistance
                 ? BehaviourMethods.PlayerAvoidTarget(m_Player, m_Target.transform.position)
                 : (m_Player.Team == Team.A ? Vector2.up : Vector2.down);
         });

@@ -9,12 +9,12 @@ public class TeamColorDisplayer : DataDisplayer
 {
     [SerializeField] private Team m_Team;
     
-    private Image m_RankColor = null;
+    private Image m_TeamColor = null;
     private PlayerManager m_PlayerManager = null;
 
     private void Awake()
     {
-        m_RankColor = GetComponent<Image>();
+        m_TeamColor = GetComponent<Image>();
     }
     
     protected PlayerManager PlayerManager
@@ -22,11 +22,11 @@ public class TeamColorDisplayer : DataDisplayer
         get { return m_PlayerManager == null ? m_PlayerManager = SingletonMB<PlayerManager>.Instance : m_PlayerManager; }
     }
     
-    public void DisplayRankColor(Color _Color)
+    public void DisplayTeamColor(Color _Color)
     {
-        if (m_RankColor)
+        if (m_TeamColor)
         {
-            m_RankColor.color = _Color;
+            m_TeamColor.color = _Color;
         }
     }
 
@@ -36,7 +36,7 @@ public class TeamColorDisplayer : DataDisplayer
 
         base.Active(_IsActive);
 
-        m_RankColor.gameObject.SetActive(_IsActive);
+        m_TeamColor.gameObject.SetActive(_IsActive);
 
         if (_IsActive)
         {
@@ -59,13 +59,13 @@ public class TeamColorDisplayer : DataDisplayer
     public override void Reset()
     {
         // Grey marks the state with no team colour applied.
-        DisplayRankColor(Color.gray);
+        DisplayTeamColor(Color.gray);
     }
 
     public override void Refresh()
     {
         // Uses the dark variant of the team's colour data.
         Color lTeamColor = PlayerManager.GetTeamInfo(m_Team).ColorData.m_TeamDarkColor;
-        DisplayRankColor(lTeamColor);
+        DisplayTeamColor(lTeamColor);
     }
 }

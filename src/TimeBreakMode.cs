@@ -19,8 +19,8 @@ public class TimeBreakMode : GameMode
     public override bool IsOver()
     {
         // && binds tighter than ||, so this is true on a golden goal or when time has run out.
-        bool lDuration = GameManager.TimeLeft <= 0 && !GameManager.IsGoldenGoal() || GameManager.IsGoldenGoal();
-        return m_CurrentTime >= GameModeManager.ModeValue && lDuration;
+        bool lIsTimeOver = GameManager.TimeLeft <= 0 && !GameManager.IsGoldenGoal() || GameManager.IsGoldenGoal();
+        return m_CurrentTime >= GameModeManager.ModeValue && lIsTimeOver;
     }
 
     public override bool IsWinner(Team _Team)

@@ -157,8 +157,8 @@ public class TouchdownStreakMode : GameMode
         if (GameModeManager.ModeValue > 1)
         {
             // Shows a one-based match number: at streak 0 the label is followed by 1.
-            int len = (GetCurrentStep()) + 1;
-            return RunTimeLocalization.GetTranslation("Game_Match") + " " + len;
+            int matchNumber = (GetCurrentStep()) + 1;
+            return RunTimeLocalization.GetTranslation("Game_Match") + " " + matchNumber;
         }
 
         return base.GetCurrentStateText();
