@@ -24,10 +24,9 @@ public class BallVisual : MonoBehaviour
 
     private void Start()
     {
-        string PCohort = DalmevanSauce.GetPlayerCohort();
         // Only this exact cohort string gets a new random skin at each kickoff. Every other player
         // follows the shop selection.
-        if (PCohort == "With_AB_RandomBallAndPitch")
+        if (DalmevanSauce.GetPlayerCohort() == "With_AB_RandomBallAndPitch")
         {
             m_FsmManager.onGamePhaseChanged += OnGamePhaseChanged;
             m_SelectionType = ESelectionType.RANDOM;

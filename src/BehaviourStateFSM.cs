@@ -42,7 +42,7 @@ public class BehaviourStateFSM
         // state that works without a player.
         States = new()
         {
-            {BState.StandBy, new StandBy() as BehaviourState},
+            {BState.StandBy, new StandBy()},
             {BState.BumpNearestToBall, null},
             {BState.PredictRushBallHolder, null},
             {BState.DodgeNearestToSelf, null},

@@ -37,8 +37,7 @@ public class BonusModeTackle : GameObjectiveMode
     ~BonusModeTackle()
     {
         Collectable.OnCollectableCollect -= OnCollectableCollect;
-        var lPlayerManager = SingletonMB<PlayerManager>.Instance;
-        lPlayerManager.OnUserCreated -= OnUserCreated;        
+        SingletonMB<PlayerManager>.Instance.OnUserCreated -= OnUserCreated;
     }
 
     private void OnUserCreated(Player _User)
@@ -47,12 +46,10 @@ public class BonusModeTackle : GameObjectiveMode
         // counting.
         if (m_User)
         {
-            var lMoveMentSystem = m_User.m_MoveSystem;
-            lMoveMentSystem.OnBumpEnemy -= OnTackle;
+            m_User.m_MoveSystem.OnBumpEnemy -= OnTackle;
         }
         m_User = _User;
-        var lMoveSystem = _User.m_MoveSystem;
-        lMoveSystem.OnBumpEnemy += OnTackle;
+        _User.m_MoveSystem.OnBumpEnemy += OnTackle;
     }
 
     private void OnTackle(Player _Player)

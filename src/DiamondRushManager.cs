@@ -19,8 +19,7 @@ public class DiamondRushManager : SingletonMB<DiamondRushManager>
 
     private void OnGamePhaseChanged(GamePhase _Gamephase)
     {
-        var playerCohort = DalmevanSauce.GetPlayerCohort();
-        switch (playerCohort)
+        switch (DalmevanSauce.GetPlayerCohort())
         {
             case "With_AB_Tournament60s":
                 // In this cohort, normal wins only clear a full counter and only tournament

@@ -47,8 +47,7 @@ public class GameModeManager : SingletonMB<GameModeManager>
 
     private GameModeSettings GetGameModeSettings()
     {
-        var playerCohort = DalmevanSauce.GetPlayerCohort();
-        switch (playerCohort)
+        switch (DalmevanSauce.GetPlayerCohort())
         {
             case "With_AB_Tournament60s":
                 // If the bonus round is not ready, this case breaks out and falls through to the

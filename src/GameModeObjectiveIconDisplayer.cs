@@ -80,8 +80,6 @@ public class GameModeObjectiveIconDisplayer : DataDisplayer
     {
         // The objective type is read from the current mode on every refresh, unlike the text
         // displayer, which keeps its mode.
-        EUnlockingMethod objective = GameModeManager.GameMode.GetObjectiveType();
-
-        DisplayObjectiveIcon(objective);
+        DisplayObjectiveIcon(GameModeManager.GameMode.GetObjectiveType());
     }
 }

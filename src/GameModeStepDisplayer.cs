@@ -52,8 +52,6 @@ public class GameModeStepDisplayer : DataDisplayer
 
     public override void Refresh()
     {
-        string lCurrentState = GameModeManager.GameMode.GetCurrentStateText();
-        
-        DisplayGameModeStep(lCurrentState);
+        DisplayGameModeStep(GameModeManager.GameMode.GetCurrentStateText());
     }
 }

@@ -375,9 +375,7 @@ public class InventoryManager : SingletonMB<InventoryManager>
             l_Rest.RemoveAll(x => string.Equals(l_Player.m_ColorFamily, x.m_ColorFamily));
         }
 
-        int l_Index = UnityEngine.Random.Range(0, l_Rest.Count);
-
-        return l_Rest[l_Index];
+        return l_Rest[UnityEngine.Random.Range(0, l_Rest.Count)];
     }
 
     public BallSkinData GetBallSkin()

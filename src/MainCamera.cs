@@ -197,9 +197,8 @@ public class MainCamera : SingletonMB<MainCamera>
                 // step.
                 float speed = (m_Player.m_MoveSystem.m_PhysicBody.MovementActive) ? 
                     m_SpeedMax : m_SpeedMin;
-                var newPosition = Vector3.Lerp(m_Transform.position,
+                m_Transform.position = Vector3.Lerp(m_Transform.position,
                     m_Player.transform.position.Flat(), Time.fixedDeltaTime * speed);
-                m_Transform.position = newPosition;
 
                 if (m_CameraLookDirection)
                 {
@@ -215,9 +214,8 @@ public class MainCamera : SingletonMB<MainCamera>
         if (GamePhase.TOUCHDOWN == m_FsmManager.currentPhase || GamePhase.OVERTIME == m_FsmManager.currentPhase)
         {
             m_Transform.rotation *= Quaternion.AngleAxis(Time.unscaledDeltaTime * m_TouchdownRotationSpeed, Vector3.up);
-            var newPosition = Vector3.Lerp(m_Transform.position,
+            m_Transform.position = Vector3.Lerp(m_Transform.position,
                 m_Ball.transform.position.Flat(), Time.unscaledDeltaTime * m_SpeedMax);
-            m_Transform.position = newPosition;
         }
         // The career view only spins; it does not follow anything.
         if (GamePhase.CARREER == m_FsmManager.currentPhase)

@@ -20,11 +20,9 @@ public class PlayButtonSpecial : MonoBehaviour
 
     private void Start()
     {
-        string playerCohort = DalmevanSauce.GetPlayerCohort();
-
         // This cohort keeps only the standard button and never touches cup progression or the
         // event manager.
-        if (playerCohort == "With_Control_V8")
+        if (DalmevanSauce.GetPlayerCohort() == "With_Control_V8")
         {
             m_DiamondRushBtn.SetActive(false);
             m_StandardBtn.SetActive(true);

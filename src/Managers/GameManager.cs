@@ -496,8 +496,7 @@ namespace Managers
         public void AddCurrency(int _Value)
         {
             // No clamping here; a negative _Value lowers the currency.
-            int newValue = m_UserInfo.Currency + _Value;
-            m_UserInfo.SetCurrencyTo(newValue);
+            m_UserInfo.SetCurrencyTo(m_UserInfo.Currency + _Value);
         }
 
         public void ChangeGameTime(int _RealTime)
