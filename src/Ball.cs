@@ -19,7 +19,7 @@ public class Ball : SingletonMB<Ball>
     /// </summary>
     public float m_PitchSizeX = 311;
     public float m_PitchSizeZ = 500;
-    public float m_PitchLength = 1300;
+    public float m_PitchLength = Constants.Pitch.c_Lenght;
 
     /// <summary>
     /// The yard position runs from 0 on team A's goal line to 100 on team B's.

@@ -9,11 +9,9 @@ public class DefendBallHolder : BehaviourState
     
     public DefendBallHolder (Player _Player)
     {
-        float minRadius = 10f;
-        float maxRadius = 30f;
-        m_ProtectionForward = 25f;
+        m_ProtectionForward = Constants.BehaviourState.DefendBallHolder.c_ProtectionForward;
 
-        m_ProtectionRadius = Random.Range(minRadius, maxRadius);
+        m_ProtectionRadius = Random.Range(Constants.BehaviourState.DefendBallHolder.c_ProtectionRadiusMin, Constants.BehaviourState.DefendBallHolder.c_ProtectionRadiusMax);
 
         m_Player = _Player;
         m_Ball = SingletonMB<Ball>.Instance;

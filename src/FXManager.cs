@@ -38,21 +38,21 @@ public class FXManager : SingletonMB<FXManager>
                 Time.fixedDeltaTime = s_BaseFixedDeltaTime;
                 break;
             case GamePhase.TOUCHDOWN:
-                Time.timeScale = 0.07f;
+                Time.timeScale = Constants.Camera.SlowMotion.c_SpeedTime;
                 // Physics step shrinks with the time scale to keep simulation smooth: 0.038 * 0.07
                 // gives about 0.00266 s per step.
                 Time.fixedDeltaTime = s_BaseFixedDeltaTime * Time.timeScale;
                 break;
             case GamePhase.OVERTIME:
-                Time.timeScale = 0.07f;
+                Time.timeScale = Constants.Camera.SlowMotion.c_SpeedTime;
                 Time.fixedDeltaTime = s_BaseFixedDeltaTime * Time.timeScale;
                 break;
             case GamePhase.ENDTIME:
-                Time.timeScale = 0.07f;
+                Time.timeScale = Constants.Camera.SlowMotion.c_SpeedTime;
                 Time.fixedDeltaTime = s_BaseFixedDeltaTime * Time.timeScale;
                 break;
             case GamePhase.GAME_MODE_BREAK:
-                Time.timeScale = 0.07f;
+                Time.timeScale = Constants.Camera.SlowMotion.c_SpeedTime;
                 Time.fixedDeltaTime = s_BaseFixedDeltaTime * Time.timeScale;
                 break;
             case GamePhase.EXTRATIME:
@@ -99,7 +99,7 @@ public class FXManager : SingletonMB<FXManager>
 
     public IEnumerator SlowTimeFlow(float _Duration)
     {
-        Time.timeScale = 0.07f;
+        Time.timeScale = Constants.Camera.SlowMotion.c_SpeedTime;
         Time.fixedDeltaTime = 0.02f * Time.timeScale;
         // Ramps from 0.07 in steps of 0.1, which takes 10 steps to pass 1, each waiting
         // _Duration/10 of real time, so the whole ramp lasts about _Duration.

@@ -361,7 +361,7 @@ public class PhysicBody : MonoBehaviour
             Ball.Instance.OnBallHolderChange += OnBallHolderChange;
         }
 
-        ColliderRadius = 5;
+        ColliderRadius = Constants.ColliderData.c_MediumRadius;
 
         MinAngularSpeed = _MovementCaracData.m_AngularSpeedMin;
         MaxAngularSpeed = _MovementCaracData.m_AngularSpeedMax;
@@ -372,8 +372,7 @@ public class PhysicBody : MonoBehaviour
 
         // Each body gets its own top speed within 5 of the data value. For example, 30 gives 25 to
         // 35, while OverallMaxSpeed keeps 30.
-        float randomSpeedOffset = UnityEngine.Random.Range(_MovementCaracData.m_MaxSpeed - 5f, _MovementCaracData.m_MaxSpeed + 5f);
-        MaxSpeed = randomSpeedOffset;
+        MaxSpeed = UnityEngine.Random.Range(_MovementCaracData.m_MaxSpeed - Constants.MoveSystem.c_MaxSpeedRandom, _MovementCaracData.m_MaxSpeed + Constants.MoveSystem.c_MaxSpeedRandom);
 
         // Only Standard and NeverSlowDown are registered. Any other profile throws
         // KeyNotFoundException.
@@ -402,26 +401,26 @@ public class PhysicBody : MonoBehaviour
         {
             if (isThisPlayerHuman)
             {
-                return 2.0f;
+                return Constants.ColliderData.c_SmallRadius;
             }
             if (isThisPlayerTeamA)
             {
-                return 5.0f;
+                return Constants.ColliderData.c_MediumRadius;
             }
 
-            return 8.0f;
+            return Constants.ColliderData.c_LargeRadius;
         }
 
         if (isThisPlayerHuman)
         {
-            return 8.0f;
+            return Constants.ColliderData.c_LargeRadius;
         }
         if (!isThisPlayerTeamA)
         {
-            return 2.0f;
+            return Constants.ColliderData.c_SmallRadius;
         }
 
-        return 8.0f;
+        return Constants.ColliderData.c_LargeRadius;
     }
 
     private void CollisionDetection()

@@ -17,7 +17,7 @@ public class PitchLimit : MonoBehaviour
     {
         m_Colliders = GetComponentsInChildren<BoxCollider>();
         // The pitch is 622 wide, 100 high and 1300 long.
-        m_PitchLimits = new Vector3(622, 100, 1300);
+        m_PitchLimits = new Vector3(Constants.Pitch.c_Width, Constants.Pitch.c_Height, Constants.Pitch.c_Lenght);
 
         Initialize(m_PitchLimits.x, m_PitchLimits.y, m_PitchLimits.z);
     }
