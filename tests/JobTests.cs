@@ -10,7 +10,7 @@ using Xunit;
 public class JobTests
 {
     [Fact]
-    public void J01_StartOpensTheMainMenuThenTheSubscriptionPopup()
+    public void StartOpensTheMainMenuThenTheSubscriptionPopup()
     {
         using var run = new GameRun();
         Assert.Contains("[Ads] Cross promo shown", run.Output.ToString());
@@ -26,7 +26,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_AStreakOfFiveRoundsWinsTheMatch()
+    public void AStreakOfFiveRoundsWinsTheMatch()
     {
         using var run = new GameRun();
         run.Kickoff();
@@ -56,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_AFullGaugeReleasedTriplesTheSpeed()
+    public void AFullGaugeReleasedTriplesTheSpeed()
     {
         using var run = new GameRun();
         run.Kickoff();
@@ -75,7 +75,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_TheBreakVideoUndoesALostRound()
+    public void TheBreakVideoUndoesALostRound()
     {
         using var run = new GameRun(_PrefsFile: GameRun.NewPrefsFile("{\"int\":{\"currency\":100}}"));
         run.Kickoff();
@@ -98,7 +98,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_TimedMatchGoesToGoldenGoalOnADrawAndToExtraTimeOnADefeat()
+    public void TimedMatchGoesToGoldenGoalOnADrawAndToExtraTimeOnADefeat()
     {
         using var run = new GameRun("With_AB_Tournament60s");
         run.Kickoff();
@@ -124,7 +124,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_AfterThreeWonMatchesTheBonusRoundPaysItsTackles()
+    public void AfterThreeWonMatchesTheBonusRoundPaysItsTackles()
     {
         using var run = new GameRun(_PrefsFile: GameRun.NewPrefsFile("{\"int\":{\"diamondRushProgress\":3}}"));
         run.Run("click CloseSubscriptionButton");
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_TheTutorialStepsComeInOrderThenTheNormalModes()
+    public void TheTutorialStepsComeInOrderThenTheNormalModes()
     {
         using (var run = new GameRun("With_Control_V8"))
         {
@@ -167,7 +167,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_ResultsPayXpAndTheVideoDoublesItThenContinueReloadsTheMenu()
+    public void ResultsPayXpAndTheVideoDoublesItThenContinueReloadsTheMenu()
     {
         using var run = new GameRun();
         run.Kickoff();
@@ -193,7 +193,7 @@ public class JobTests
 public class MetaJobTests
 {
     [Fact]
-    public void J09_TheShopEquipsBuysAndPreviewsAndTheChoiceIsSaved()
+    public void TheShopEquipsBuysAndPreviewsAndTheChoiceIsSaved()
     {
         string prefs = GameRun.NewPrefsFile();
         using (var run = new GameRun(_PrefsFile: prefs) { KeepPrefs = true })
@@ -231,7 +231,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J10_ChallengesUnlockTheirItems()
+    public void ChallengesUnlockTheirItems()
     {
         string yesterday = System.DateTime.Now.AddDays(-1).ToString("D");
         using var run = new GameRun(_PrefsFile: GameRun.NewPrefsFile("{\"int\":{\"skinRobot_p\":1},\"float\":{\"skinRobot_p\":1},\"string\":{\"LastLogin\":\"" + yesterday + "\"}}"));
@@ -252,7 +252,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J11_PurchasesAreAnsweredUnpaid()
+    public void PurchasesAreAnsweredUnpaid()
     {
         using var run = new GameRun();
         run.Run("click CloseSubscriptionButton", "click IAPButton");
@@ -269,7 +269,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J12_TheShopVideoGivesCoinsAndFiftyCoinsSkipAVideo()
+    public void TheShopVideoGivesCoinsAndFiftyCoinsSkipAVideo()
     {
         using var run = new GameRun();
         run.Run("click CloseSubscriptionButton", "click ShopButton", "click CoinsVideoButton", "click BackButton");
@@ -295,7 +295,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J13_SettingsOpenCloseAndKeepTheVibration()
+    public void SettingsOpenCloseAndKeepTheVibration()
     {
         string prefs = GameRun.NewPrefsFile();
         using (var run = new GameRun(_PrefsFile: prefs) { KeepPrefs = true })
@@ -318,7 +318,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J14_StatsAreSavedShownAndSentToAnalytics()
+    public void StatsAreSavedShownAndSentToAnalytics()
     {
         string prefs = GameRun.NewPrefsFile();
         using (var run = new GameRun("With_AB_SpeedUpOnGround", prefs) { KeepPrefs = true })
@@ -344,7 +344,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J15_EachMatchGivesXpAndOpponentsHaveRanks()
+    public void EachMatchGivesXpAndOpponentsHaveRanks()
     {
         using var run = new GameRun();
         RankingManager ranking = GameRun.Get<RankingManager>();
@@ -362,7 +362,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J16_DebugOptionsChangeTheGame()
+    public void DebugOptionsChangeTheGame()
     {
         using var run = new GameRun();
         run.Kickoff();
@@ -383,7 +383,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J16_WithoutGoldenGoalADrawEndsTheTimedMatch()
+    public void WithoutGoldenGoalADrawEndsTheTimedMatch()
     {
         using var run = new GameRun("With_AB_Tournament60s");
         run.Kickoff();
@@ -394,7 +394,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J17_CohortVariants()
+    public void CohortVariants()
     {
         using (var run = new GameRun("With_AB_SpeedUpOnGround"))
         {
@@ -440,7 +440,7 @@ public class MetaJobTests
     }
 
     [Fact]
-    public void J18_TheRightArrowCyclesTheLevelScreens()
+    public void TheRightArrowCyclesTheLevelScreens()
     {
         using var run = new GameRun();
         run.Run("click CloseSubscriptionButton", "key RightArrow");
